@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CK.Slots;
 
 public static class StorageMapExtension
 {

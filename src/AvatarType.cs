@@ -1,0 +1,6 @@
+public enum AvatarType
+{
+  Clothes = 1,
+  HairStyle = 2,
+  Adornment = 3,
+}

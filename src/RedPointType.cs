@@ -1,0 +1,5 @@
+public enum RedPointType
+{
+  None,
+  Number,
+}

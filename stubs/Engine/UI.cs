@@ -1,0 +1,113 @@
+// Stand-in for the Unity engine, not the engine: the UI components the game's scripts use (Text, Image, Button,
+// Slider, ScrollRect) and UnityEvent. Nothing is drawn; Engine.ScreenDump shows the texts.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+  public delegate void UnityAction();
+  public delegate void UnityAction<T0>(T0 arg0);
+
+  public abstract class UnityEventBase
+  {
+    internal readonly List<UnityAction> m_Calls = new List<UnityAction>();
+
+    public void RemoveAllListeners() { m_Calls.Clear(); }
+  }
+
+  /// <summary>A list of listeners called in the order they were added.</summary>
+  public class UnityEvent : UnityEventBase
+  {
+    public void AddListener(UnityAction call) { m_Calls.Add(call); }
+
+    public void RemoveListener(UnityAction call) { m_Calls.RemoveAll(c => c == call); }
+
+    public void Invoke()
+    {
+      foreach (var call in m_Calls.ToArray()) call();
+    }
+  }
+}
+
+namespace UnityEngine.EventSystems
+{
+  public class UIBehaviour : MonoBehaviour
+  {
+    protected virtual void OnDestroy() { }
+  }
+}
+
+namespace UnityEngine.UI
+{
+  public class Graphic : UIBehaviour { }
+
+  public class Text : Graphic
+  {
+    [SerializeField] private string m_Text = "";
+
+    public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+  }
+
+  public class Image : Graphic
+  {
+    [SerializeField] private Sprite m_Sprite;
+
+    public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+  }
+
+  public class Selectable : UIBehaviour
+  {
+    [SerializeField] private bool m_Interactable = true;
+
+    public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+  }
+
+  public class Button : Selectable
+  {
+    public class ButtonClickedEvent : UnityEvent { }
+
+    private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+    public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+  }
+
+  public class Slider : Selectable
+  {
+    [SerializeField] private float m_Value;
+
+    public float value { get { return m_Value; } set { m_Value = value; } }
+  }
+
+  /// <summary>Scrolls its content by moving the content's anchoredPosition. With no viewport the view is the
+  /// ScrollRect's own rect.</summary>
+  public class ScrollRect : UIBehaviour
+  {
+    [SerializeField] private RectTransform m_Content;
+    [SerializeField] private bool m_Horizontal = true;
+    [SerializeField] private bool m_Vertical = true;
+    private RectTransform m_Viewport;
+
+    public RectTransform content { get { return m_Content; } set { m_Content = value; } }
+    public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
+    public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
+    public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
+
+    protected RectTransform viewRect { get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; } }
+
+    /// <summary>Sets the content's anchoredPosition, keeping it on the axes that do not scroll.</summary>
+    protected virtual void SetContentAnchoredPosition(Vector2 position)
+    {
+      var current = m_Content.anchoredPosition;
+      if (!m_Horizontal) position.x = current.x;
+      if (!m_Vertical) position.y = current.y;
+      if (position != current) m_Content.anchoredPosition = position;
+    }
+
+    /// <summary>For the host: a drag by delta moves the content through SetContentAnchoredPosition.</summary>
+    public void OnDrag(Vector2 delta)
+    {
+      SetContentAnchoredPosition(m_Content.anchoredPosition + delta);
+    }
+  }
+}
