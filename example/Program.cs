@@ -12,7 +12,7 @@ public static class Program
   public static void Main(string[] args)
   {
     float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 5f;
-    string saveDir = Path.Combine(Directory.GetCurrentDirectory(), "save");
+    string saveDir = Path.Combine(Path.GetTempPath(), "game-example");
     Directory.CreateDirectory(saveDir);
     Application.persistentDataPath = saveDir;
 

@@ -14,12 +14,12 @@ public class ActivityEntranceIcon : MonoBehaviour
 
   private float m_Elapsed;
 
-  protected virtual void Start()
+  private void Start()
   {
     RefreshTimeText();
   }
 
-  protected virtual void Update()
+  private void Update()
   {
     m_Elapsed += Time.deltaTime;
     if (m_Elapsed >= 1f)

@@ -17,7 +17,6 @@ public class ActivityManager : Singleton<ActivityManager>
 
   public void Init()
   {
-    m_Activities.Clear();
     List<TableActivity> list = TableManager.GetActivityList();
     for (int i = 0; i < list.Count; ++i)
     {

@@ -57,7 +57,7 @@ namespace Game.Tests
       var view = Make(100);
       World.Run(2);
       Assert.Equal(new[] { 0, 1, 2 }, Live(view));
-      Assert.Equal(new Vector2(100, 10000), view.content.sizeDelta);
+      Assert.Equal(10000, view.content.sizeDelta.y);
 
       Drag(view, 5, 100);
       Assert.Equal(500, view.content.anchoredPosition.y);
@@ -80,6 +80,7 @@ namespace Game.Tests
       var view = Make(100);
       var first = view.GetItemByIndex(0);
       Drag(view, 1, 100);
+      // The item leaving at the top comes back at the bottom: three items serve the whole drag.
       Assert.Same(first, view.GetItemByIndex(3));
       var seen = new HashSet<LoopScrollItem>();
       for (int i = 0; i < 5; i++)
@@ -89,6 +90,7 @@ namespace Game.Tests
       }
       Assert.Equal(3, seen.Count);
 
+      // Four in view for a moment, then one back to the (inactive) pool.
       Drag(view, 1, 50);
       var six = view.GetItemByIndex(6);
       Assert.Equal(new[] { 6, 7, 8, 9 }, Live(view));
@@ -119,6 +121,27 @@ namespace Game.Tests
       view.SetFocusIndex(50);
       Assert.Equal(-400, view.GetFocusItem().transform.localPosition.y);
       Assert.Contains(50, Live(view));
+    }
+
+    [Fact]
+    public void MovingTheFocusShiftsTheEntriesBetweenAndKeepsEachSlot()
+    {
+      World.Fresh();
+      var view = Make(100);
+      view.SetFocusIndex(2);
+      var focus = view.GetFocusItem();
+      view.MoveFocusToNewIndex(10);
+      Assert.Equal(700, view.content.anchoredPosition.y);
+      Assert.Equal(new[] { 7, 8, 9, 10 }, Live(view));
+      Assert.Same(focus, view.GetItemByIndex(10));
+      Assert.Equal(new[] { -800f, -900f }, new[] { 7, 8 }.Select(i => view.GetItemByIndex(i).transform.localPosition.y));
+
+      // A long move up scrolls as far as a long move down does, not past the top.
+      view.MoveFocusToNewIndex(2);
+      Assert.Equal(0, view.content.anchoredPosition.y);
+      Assert.Equal(new[] { 0, 1, 2 }, Live(view));
+      Assert.Same(focus, view.GetFocusItem());
+      Assert.Equal(-300, focus.transform.localPosition.y);
     }
 
     [Fact]

@@ -28,6 +28,7 @@ namespace Game.Tests
       Directory.CreateDirectory(dir);
       Application.persistentDataPath = dir;
       Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+      TimeUtil.SetServerTime((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
     }
 
     static void ClearStatic(Type generic, Type arg)

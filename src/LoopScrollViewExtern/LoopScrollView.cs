@@ -214,7 +214,7 @@ namespace LoopScrollViewExtern
                     }
                     else if (layoutType == ItemLayoutType.Horizontal)
                     {
-                        anchoredPosition.x = index * curSize.x + curSize.x / 2f - m_ScrollWidth / 2f;
+                        anchoredPosition.x = -(index * curSize.x + curSize.x / 2f - m_ScrollWidth / 2f);
                         anchoredPosition.x = Mathf.Clamp(anchoredPosition.x, -content.sizeDelta.x, 0f);
                     }
                     break;
@@ -766,9 +766,12 @@ namespace LoopScrollViewExtern
             switch (layoutType)
             {
                 case ItemLayoutType.VerticalThenHorizontal:
-                    // pos.x counts only finished columns, so the last column's width is added. The
-                    // width used is the last entry's.
-                    contentSize.x += size.x;
+                    // A column that has just wrapped leaves pos.y at 0 and is already counted in
+                    // pos.x. Only a part-filled column adds its width, the last entry's.
+                    if (pos.y != 0)
+                    {
+                        contentSize.x += size.x;
+                    }
                     contentSize.y = refRect.height;
                     break;
                 case ItemLayoutType.HorizontalThenVertical:
@@ -833,7 +836,7 @@ namespace LoopScrollViewExtern
                 // Example: height 100, focus 2, new 10, viewport 400. The distance is 800, at
                 // least half the viewport, so the move is 800 + 50 - 200 = 650.
                 float nextItemPos = (m_NewFocusIndex - m_FocusIndex) * itemHeight;
-                if (nextItemPos < m_ScrollHeight / 2f)
+                if (Mathf.Abs(nextItemPos) < m_ScrollHeight / 2f)
                 {
                     movePosY = nextItemPos;
                 }
@@ -926,19 +929,18 @@ namespace LoopScrollViewExtern
                     }
                 }
             }
-            // The focus entry is copied, with its item and rect, to the new index.
-            managedItems[m_NewFocusIndex] = managedItems[m_FocusIndex];
-            for (int i = 0; i < managedItems.Length; i++)
+            // The focus item moves to the new index and the items between shift one index toward
+            // the old slot. Each index keeps its own rect.
+            var focusItem = managedItems[m_FocusIndex].item;
+            for (int i = m_FocusIndex; i > m_NewFocusIndex; i--)
             {
-                if (i > m_NewFocusIndex && i <= m_FocusIndex)
-                {
-                    managedItems[i] = managedItems[i - 1];
-                }
-                else if (i >= m_FocusIndex && i < m_NewFocusIndex)
-                {
-                    managedItems[i] = managedItems[i + 1];
-                }
+                managedItems[i].item = managedItems[i - 1].item;
             }
+            for (int i = m_FocusIndex; i < m_NewFocusIndex; i++)
+            {
+                managedItems[i].item = managedItems[i + 1].item;
+            }
+            managedItems[m_NewFocusIndex].item = focusItem;
             // The focus index changes before the rebuild, so the focus entry is kept visible
             // during UpdateManagedItems.
             m_FocusIndex = m_NewFocusIndex;

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+/// <summary>
+/// The opened reward box (Common/Prefabs/common_open_box), shown on the message node: its type and
+/// the props as "id xamount, ...". The props are credited before it opens (UIManager.ShowBoxRewardMsgBox).
+/// </summary>
+public class UIShowBoxRewards : UIPopWindow
+{
+  public enum UIShowBoxType
+  {
+    Normal
+  }
+
+  public class UIShowBoxRewardsArgs
+  {
+    public UIShowBoxType type;
+    public List<Props> props;
+  }
+
+  public Text m_Type;
+  public Text m_Props;
+
+  protected override void OnOpened(object arg)
+  {
+    base.OnOpened(arg);
+    UIShowBoxRewardsArgs rewards = (UIShowBoxRewardsArgs)arg;
+    m_Type.text = rewards.type.ToString();
+    List<string> lines = new List<string>();
+    for (int i = 0; i < rewards.props.Count; ++i)
+    {
+      lines.Add(string.Format("{0} x{1}", rewards.props[i].id, rewards.props[i].amount));
+    }
+    m_Props.text = string.Join(", ", lines);
+  }
+
+  /// <summary>
+  /// Boxes are not on the manager's stack, so a closed one releases itself.
+  /// </summary>
+  public override void OnHideBack()
+  {
+    base.OnHideBack();
+    if (m_IsClose)
+    {
+      Release();
+    }
+  }
+}

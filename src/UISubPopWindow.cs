@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// A pop window shown inside another pop window (UIRoot.AddChildToCurrentPopNode). It is hidden and
+/// shown again with its parent, closed with it, and leaves it once closed.
+/// </summary>
+public class UISubPopWindow : UIPopWindow
+{
+  private UIPopWindow m_Parent;
+
+  /// <summary>
+  /// Still open: the parent shows it again when the parent is shown.
+  /// </summary>
+  public bool IsActivity
+  {
+    get { return !m_IsClose; }
+  }
+
+  public void SetParent(UIPopWindow parent)
+  {
+    m_Parent = parent;
+  }
+
+  /// <summary>
+  /// Sub windows are not on the manager's stack, so a closed one releases itself.
+  /// </summary>
+  public override void OnHideBack()
+  {
+    base.OnHideBack();
+    if (m_IsClose)
+    {
+      Release();
+    }
+  }
+
+  /// <summary>
+  /// Leaves the parent once destroyed at the end of the frame, so a parent closing its sub windows
+  /// one by one does not see its list shrink under it.
+  /// </summary>
+  private void OnDestroy()
+  {
+    if (m_Parent != null)
+    {
+      m_Parent.RemoveSubWindow(this);
+    }
+  }
+}

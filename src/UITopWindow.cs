@@ -1,0 +1,6 @@
+/// <summary>
+/// A window of the level or top layer (UIManager.OpenLevelWindow / OpenTopWindow).
+/// </summary>
+public class UITopWindow : UIBase
+{
+}
