@@ -9,6 +9,7 @@ using UnityEngine.UI;
 public class ActivityEnergyItemController : MonoBehaviour
 {
   public Text m_Text;
+  public Button m_Button;
 
   private int m_Index;
   private ActivityDailyEnergy m_Activity;
@@ -19,6 +20,8 @@ public class ActivityEnergyItemController : MonoBehaviour
   {
     m_Index = index;
     m_Activity = activity;
+    m_Button.onClick.RemoveAllListeners();
+    m_Button.onClick.AddListener(OnClaim);
     RefreshState();
     RefreshUI();
   }

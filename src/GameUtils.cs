@@ -36,7 +36,7 @@ public static class GameUtils
   /// </summary>
   public static void ShowRewardPack(int id, string reason, Action callback)
   {
-    Singleton<UIManager>.Instance.ShowBoxRewardMsgBox(TableManager.GetRewardPack(id), reason, default(UIShowBoxRewards.UIShowBoxType), callback);
+    Singleton<UIManager>.Instance.ShowBoxRewardMsgBox(TableManager.GetRewardPack(id), reason, UIShowBoxRewards.UIShowBoxType.Normal, callback);
   }
 
   /// <summary>

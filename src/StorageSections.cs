@@ -1,18 +1,19 @@
 using SimpleJSON;
 
-// Save sections that no code in this project reads or writes a field of. Each keeps the section protocol of
-// the generated records (flags from StorageItem, ToJsonLite/ToJson/Parse) so its parent can list it, and
-// saves as an empty object.
-
-public class StorageGlobal : StorageItem
+/// <summary>
+/// Base of the save sections that no code in this project reads or writes a field of. Each keeps the section
+/// protocol of the generated records (flags from StorageItem, ToJsonLite/ToJson/Parse) so its parent can list it,
+/// and saves as an empty object.
+/// </summary>
+public class StorageEmptySection<T> : StorageItem where T : StorageEmptySection<T>, new()
 {
   protected bool isFirstCreated;
 
-  public StorageGlobal()
+  public StorageEmptySection()
   {
   }
 
-  public StorageGlobal(bool firstCreate)
+  public StorageEmptySection(bool firstCreate)
   {
     isFirstCreated = firstCreate;
   }
@@ -31,338 +32,74 @@ public class StorageGlobal : StorageItem
     return new JSONObject();
   }
 
-  public static StorageGlobal Parse(JSONNode N)
+  public static T Parse(JSONNode N)
   {
-    return new StorageGlobal();
+    return new T();
   }
 }
 
-public class StorageGuide : StorageItem
+public class StorageGlobal : StorageEmptySection<StorageGlobal>
 {
-  protected bool isFirstCreated;
-
-  public StorageGuide()
-  {
-  }
-
-  public StorageGuide(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageGuide Parse(JSONNode N)
-  {
-    return new StorageGuide();
-  }
+  public StorageGlobal() { }
+  public StorageGlobal(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageAd : StorageItem
+public class StorageGuide : StorageEmptySection<StorageGuide>
 {
-  protected bool isFirstCreated;
-
-  public StorageAd()
-  {
-  }
-
-  public StorageAd(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageAd Parse(JSONNode N)
-  {
-    return new StorageAd();
-  }
+  public StorageGuide() { }
+  public StorageGuide(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageBasic : StorageItem
+public class StorageAd : StorageEmptySection<StorageAd>
 {
-  protected bool isFirstCreated;
-
-  public StorageBasic()
-  {
-  }
-
-  public StorageBasic(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageBasic Parse(JSONNode N)
-  {
-    return new StorageBasic();
-  }
+  public StorageAd() { }
+  public StorageAd(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageDevice : StorageItem
+public class StorageBasic : StorageEmptySection<StorageBasic>
 {
-  protected bool isFirstCreated;
-
-  public StorageDevice()
-  {
-  }
-
-  public StorageDevice(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageDevice Parse(JSONNode N)
-  {
-    return new StorageDevice();
-  }
+  public StorageBasic() { }
+  public StorageBasic(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageLikeUs : StorageItem
+public class StorageDevice : StorageEmptySection<StorageDevice>
 {
-  protected bool isFirstCreated;
-
-  public StorageLikeUs()
-  {
-  }
-
-  public StorageLikeUs(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageLikeUs Parse(JSONNode N)
-  {
-    return new StorageLikeUs();
-  }
+  public StorageDevice() { }
+  public StorageDevice(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageFbBind : StorageItem
+public class StorageLikeUs : StorageEmptySection<StorageLikeUs>
 {
-  protected bool isFirstCreated;
-
-  public StorageFbBind()
-  {
-  }
-
-  public StorageFbBind(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageFbBind Parse(JSONNode N)
-  {
-    return new StorageFbBind();
-  }
+  public StorageLikeUs() { }
+  public StorageLikeUs(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageGift : StorageItem
+public class StorageFbBind : StorageEmptySection<StorageFbBind>
 {
-  protected bool isFirstCreated;
-
-  public StorageGift()
-  {
-  }
-
-  public StorageGift(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageGift Parse(JSONNode N)
-  {
-    return new StorageGift();
-  }
+  public StorageFbBind() { }
+  public StorageFbBind(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageWorldChef : StorageItem
+public class StorageGift : StorageEmptySection<StorageGift>
 {
-  protected bool isFirstCreated;
-
-  public StorageWorldChef()
-  {
-  }
-
-  public StorageWorldChef(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageWorldChef Parse(JSONNode N)
-  {
-    return new StorageWorldChef();
-  }
+  public StorageGift() { }
+  public StorageGift(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageLevel : StorageItem
+public class StorageWorldChef : StorageEmptySection<StorageWorldChef>
 {
-  protected bool isFirstCreated;
-
-  public StorageLevel()
-  {
-  }
-
-  public StorageLevel(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageLevel Parse(JSONNode N)
-  {
-    return new StorageLevel();
-  }
+  public StorageWorldChef() { }
+  public StorageWorldChef(bool firstCreate) : base(firstCreate) { }
 }
 
-public class StorageFestivalOffer : StorageItem
+public class StorageLevel : StorageEmptySection<StorageLevel>
 {
-  protected bool isFirstCreated;
+  public StorageLevel() { }
+  public StorageLevel(bool firstCreate) : base(firstCreate) { }
+}
 
-  public StorageFestivalOffer()
-  {
-  }
-
-  public StorageFestivalOffer(bool firstCreate)
-  {
-    isFirstCreated = firstCreate;
-  }
-
-  public void ToJsonLite(string key, JSONNode N)
-  {
-    if (isFirstCreated)
-    {
-      isFirstCreated = false;
-      N[key] = ToJson();
-    }
-  }
-
-  public JSONNode ToJson()
-  {
-    return new JSONObject();
-  }
-
-  public static StorageFestivalOffer Parse(JSONNode N)
-  {
-    return new StorageFestivalOffer();
-  }
+public class StorageFestivalOffer : StorageEmptySection<StorageFestivalOffer>
+{
+  public StorageFestivalOffer() { }
+  public StorageFestivalOffer(bool firstCreate) : base(firstCreate) { }
 }

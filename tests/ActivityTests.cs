@@ -174,10 +174,10 @@ namespace Game.Tests
       Assert.Equal($"0-{h} x7 30", text(1));
       Assert.Equal($"{h + 1}-{h + 2} x9 DoNotClaim", text(2));
 
-      page.items[0].OnClaim();
+      page.items[0].m_Button.onClick.Invoke();
       Assert.Equal(8, S.currency.sc.energy);
       Assert.Equal($"{h}-{h + 1} x5 Claimed", text(0));
-      page.items[1].OnClaim();
+      page.items[1].m_Button.onClick.Invoke();
       Assert.Equal(10, S.currency.pd);
       Assert.Equal(15, S.currency.sc.energy);
 
@@ -191,7 +191,7 @@ namespace Game.Tests
 
       // A paid slot with too few gems opens the store and charges nothing.
       act.ClearClaimByIndex(2);
-      page.items[1].OnClaim();
+      page.items[1].m_Button.onClick.Invoke();
       Assert.Equal(UIDef.UIStore, Top.name);
       Assert.Equal(10, S.currency.pd);
       Assert.Equal(15, S.currency.sc.energy);
