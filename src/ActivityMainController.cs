@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 活动中心: opened with a MainTableActivity, it loads that activity's page under m_PageNode and
+/// The event center: opened with a MainTableActivity, it loads that activity's page under m_PageNode and
 /// shows it. Lock is set while the page loads.
 /// </summary>
 public class ActivityMainController : UIPopWindow

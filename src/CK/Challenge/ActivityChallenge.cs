@@ -3,7 +3,7 @@ using System;
 namespace CK.Challenge
 {
   /// <summary>
-  /// 厨神挑战: the challenge's lobby icon activity. The running challenge ends its table row's
+  /// The cooking challenge's lobby icon activity. The running challenge ends its table row's
   /// duration after the beginTime kept in storage; clicking the icon opens the challenge window.
   /// </summary>
   public class ActivityChallenge : IconActivity
