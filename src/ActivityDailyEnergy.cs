@@ -178,7 +178,8 @@ public class ActivityDailyEnergy : MainTableActivity
         // Resetting first lets a new day clear yesterday's claims before the state is read.
         CheckReset();
 
-        if (index > 0 && index <= 3)
+        // A slot whose settings entry did not parse stays empty and cannot be claimed.
+        if (index > 0 && index <= 3 && m_Cfg[index - 1] != null)
         {
             DailyEnergyCfg cfg = m_Cfg[index - 1];
             DailyEnergyState res = DailyEnergyState.DoNotClaim;

@@ -14,7 +14,6 @@ public class ActivityEnergyItemController : MonoBehaviour
   private int m_Index;
   private ActivityDailyEnergy m_Activity;
   private DailyEnergyState m_State = DailyEnergyState.DoNotClaim;
-  private bool m_IsClaiming;
 
   public void Init(int index, ActivityDailyEnergy activity, ActivityEnergyController controller)
   {
@@ -26,9 +25,12 @@ public class ActivityEnergyItemController : MonoBehaviour
     RefreshUI();
   }
 
+  /// <summary>
+  /// A claim completes within its click, so the page never finds a slot mid-claim.
+  /// </summary>
   public bool IsClaiming()
   {
-    return m_IsClaiming;
+    return false;
   }
 
   public DailyEnergyState GetState()
@@ -38,10 +40,7 @@ public class ActivityEnergyItemController : MonoBehaviour
 
   public void RefreshState()
   {
-    if (m_Activity.GetCfg(m_Index) != null)
-    {
-      m_State = m_Activity.GetState(m_Index);
-    }
+    m_State = m_Activity.GetState(m_Index);
   }
 
   public void RefreshUI()
@@ -59,7 +58,7 @@ public class ActivityEnergyItemController : MonoBehaviour
   public void OnClaim()
   {
     DailyEnergyCfg cfg = m_Activity.GetCfg(m_Index);
-    if (cfg == null || m_IsClaiming)
+    if (cfg == null)
     {
       return;
     }
@@ -80,10 +79,8 @@ public class ActivityEnergyItemController : MonoBehaviour
       return;
     }
 
-    m_IsClaiming = true;
     m_Activity.SetClaimed(m_Index);
     Singleton<EnergyManager>.Instance.AddEnergy(cfg.Reward);
-    m_IsClaiming = false;
 
     RefreshState();
     RefreshUI();

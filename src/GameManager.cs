@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
   {
     SingletonPersistent<StorageManager>.Instance.GetStorage();
     TableManager.Load();
-    Globals globals = Singleton<Globals>.Instance;
+    _ = Singleton<Globals>.Instance;
     Singleton<ActivityManager>.Instance.Init();
     Singleton<ActivityManager>.Instance.AutoPop();
   }

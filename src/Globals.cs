@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -34,7 +35,7 @@ public class GlobalsValue
   public int frNameWeight;
   public int avatarLikeLimit;
   /// <summary>
-  /// The game server (ServerURLType.LOGIN_SERVER_URL).
+  /// The servers' addresses, indexed by ServerURLType (LOGIN_SERVER_URL takes the storage uploads).
   /// </summary>
-  public string serverUrl;
+  public List<string> serverUrls;
 }

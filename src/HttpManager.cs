@@ -8,7 +8,7 @@ using CK.Slots;
 using SimpleJSON;
 
 /// <summary>
-/// Talks to the game server (settings serverUrl, ServerURLType.LOGIN_SERVER_URL). Storage uploads run one at a
+/// Talks to the game server (the settings' ServerURLType.LOGIN_SERVER_URL). Storage uploads run one at a
 /// time; the request itself runs in the background, while its outcome (MergeDirty on failure, the callback) is
 /// applied on the frame loop's thread, when StorageManager.Update calls DispatchResults.
 /// </summary>
@@ -37,7 +37,7 @@ public class HttpManager : Singleton<HttpManager>
     Storage storage = SingletonPersistent<StorageManager>.Instance.GetStorage();
     string lite = storage.ToJsonLite();
     storage.CacheAndResetDirty();
-    string url = Singleton<Globals>.Instance.V.serverUrl;
+    string url = Singleton<Globals>.Instance.V.serverUrls[(int)ServerURLType.LOGIN_SERVER_URL];
     Post(url, lite).ContinueWith(task =>
     {
       bool ok = task.Status == TaskStatus.RanToCompletion && task.Result;

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// "OK" or "OK|Cancel". A button closes the box (when autoClose) and raises OnCloseEvent with its index
 /// (0 the first, 1 the second).
 /// </summary>
-public class UIMsgBox : UIPopWindow
+public class UIMsgBox : UIStandaloneWindow
 {
   public class UIMsgBoxArg
   {
@@ -67,18 +67,6 @@ public class UIMsgBox : UIPopWindow
     if (OnCloseEvent != null)
     {
       OnCloseEvent(index);
-    }
-  }
-
-  /// <summary>
-  /// Boxes are not on the manager's stack, so a closed one releases itself.
-  /// </summary>
-  public override void OnHideBack()
-  {
-    base.OnHideBack();
-    if (m_IsClose)
-    {
-      Release();
     }
   }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Message box with an image (Common/Prefabs/common_notice_image): title, content, icon with a count
 /// and one button, which closes it and then runs m_CallBack.
 /// </summary>
-public class UIMsgBoxWithTexture : UIPopWindow
+public class UIMsgBoxWithTexture : UIStandaloneWindow
 {
   public class UIMsgBoxWithTextureArg
   {
@@ -37,17 +37,5 @@ public class UIMsgBoxWithTexture : UIPopWindow
     m_Icon.sprite = msg.sprite;
     m_Num.text = "x" + msg.num;
     m_ButtonText.text = msg.btnText;
-  }
-
-  /// <summary>
-  /// Boxes are not on the manager's stack, so a closed one releases itself.
-  /// </summary>
-  public override void OnHideBack()
-  {
-    base.OnHideBack();
-    if (m_IsClose)
-    {
-      Release();
-    }
   }
 }

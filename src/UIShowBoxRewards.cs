@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// The opened reward box (Common/Prefabs/common_open_box), shown on the message node: its type and
 /// the props as "id xamount, ...". The props are credited before it opens (UIManager.ShowBoxRewardMsgBox).
 /// </summary>
-public class UIShowBoxRewards : UIPopWindow
+public class UIShowBoxRewards : UIStandaloneWindow
 {
   public enum UIShowBoxType
   {
@@ -32,17 +32,5 @@ public class UIShowBoxRewards : UIPopWindow
       lines.Add(string.Format("{0} x{1}", rewards.props[i].id, rewards.props[i].amount));
     }
     m_Props.text = string.Join(", ", lines);
-  }
-
-  /// <summary>
-  /// Boxes are not on the manager's stack, so a closed one releases itself.
-  /// </summary>
-  public override void OnHideBack()
-  {
-    base.OnHideBack();
-    if (m_IsClose)
-    {
-      Release();
-    }
   }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// A pop window shown inside another pop window (UIRoot.AddChildToCurrentPopNode). It is hidden and
 /// shown again with its parent, closed with it, and leaves it once closed.
 /// </summary>
-public class UISubPopWindow : UIPopWindow
+public class UISubPopWindow : UIStandaloneWindow
 {
   private UIPopWindow m_Parent;
 
@@ -19,18 +19,6 @@ public class UISubPopWindow : UIPopWindow
   public void SetParent(UIPopWindow parent)
   {
     m_Parent = parent;
-  }
-
-  /// <summary>
-  /// Sub windows are not on the manager's stack, so a closed one releases itself.
-  /// </summary>
-  public override void OnHideBack()
-  {
-    base.OnHideBack();
-    if (m_IsClose)
-    {
-      Release();
-    }
   }
 
   /// <summary>

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Box showing a got item (Common/Prefabs/Get_common): its icon, count and, if asked, a content text.
 /// The button closes it and then runs m_CallBack.
 /// </summary>
-public class UITextureMsgBox : UIPopWindow
+public class UITextureMsgBox : UIStandaloneWindow
 {
   public class UITextureMsgBoxArg
   {
@@ -38,17 +38,5 @@ public class UITextureMsgBox : UIPopWindow
     m_Content.text = msg.content;
     m_Content.gameObject.SetActive(msg.showContent);
     m_ButtonText.text = msg.btnText;
-  }
-
-  /// <summary>
-  /// Boxes are not on the manager's stack, so a closed one releases itself.
-  /// </summary>
-  public override void OnHideBack()
-  {
-    base.OnHideBack();
-    if (m_IsClose)
-    {
-      Release();
-    }
   }
 }

@@ -9,12 +9,10 @@ public static class Utils
   }
 
   /// <summary>
-  /// A countdown as "05m09s" ("--m--s" is its placeholder), or "02h05m" from an hour up.
+  /// A countdown in minutes and seconds, "05m09s" ("--m--s" is its placeholder).
   /// </summary>
   public static string GetTimeString2(int seconds)
   {
-    if (seconds >= TimeUtil.SECOND_PER_HOUR)
-      return string.Format("{0:D2}h{1:D2}m", seconds / TimeUtil.SECOND_PER_HOUR, seconds % TimeUtil.SECOND_PER_HOUR / 60);
     return string.Format("{0:D2}m{1:D2}s", seconds / 60, seconds % 60);
   }
 }

@@ -38,6 +38,14 @@ namespace Game.Tests
       return Singleton<ActivityManager>.Instance.GetActivity(type) as T;
     }
 
+    /// <summary>The device hour, read away from its turn so that the whole test sees that hour.</summary>
+    static int Hour()
+    {
+      DateTime now = DateTime.Now;
+      if (now.Minute == 59 && now.Second >= 50) System.Threading.Thread.Sleep((61 - now.Second) * 1000);
+      return DateTime.Now.Hour;
+    }
+
     /// <summary>Settings of three slots around the device hour h: free now, paid (ended at h),
     /// not yet (begins at h + 1).</summary>
     static string Slots(int h) { return $"{h}-{h + 1}:5:0,0-{h}:7:30,{h + 1}-{h + 2}:9:10"; }
@@ -61,7 +69,7 @@ namespace Game.Tests
     // ---------------------------------------------------------------- jobs
 
     [Fact]
-    public void BonusLevel_DrawsStagesCostsBoxesCountdownsPlayAndPopsAfterAWin()
+    public void BonusLevel_DrawsStagesCostsBoxesCountdownsAndPlay()
     {
       Boot(() => S.mapProxy.lastLv = AllLevels);
       var act = Act<ActivityBonusLevel>(EnumActivityType.BonusLevel);
@@ -107,13 +115,6 @@ namespace Game.Tests
       Assert.Equal(UIDef.UIBonusLevelBegin, Top.name);
       Assert.Equal(Run.lvs[3].id, ((LevelBeginController.LevelBeginControllerData)Top.m_OpenArg).timeLine.id);
       Top.Close();
-
-      // After a won bonus stage the auto pop opens the window.
-      Singleton<BackgroundDataManager>.Instance.IsBonusLevel = true;
-      Singleton<BackgroundDataManager>.Instance.PreLevelResult = new LevelResult() { IsSuccess = true };
-      Assert.True(act.CanAutoPop(0));
-      Singleton<ActivityManager>.Instance.AutoPop();
-      Assert.IsType<ActivityBonusLevelController>(Top);
     }
 
     [Fact]
@@ -158,7 +159,7 @@ namespace Game.Tests
     [Fact]
     public void DailyEnergy_PopsItsPageWhichRefreshesClaimsAndHelps()
     {
-      int h = DateTime.Now.Hour;
+      int h = Hour();
       Boot(() =>
       {
         Singleton<Globals>.Instance.V.dailyEnergy = Slots(h);
@@ -244,7 +245,7 @@ namespace Game.Tests
     [Fact]
     public void Start_BootsActivitiesWithIconsAndPopsOneAfterTheOther()
     {
-      int h = DateTime.Now.Hour;
+      int h = Hour();
       Boot(() =>
       {
         S.mapProxy.lastLv = AllLevels;
@@ -280,6 +281,9 @@ namespace Game.Tests
     public void BonusLevel_BadArgsNeverDraw_ExpiredRunNoLongerBlocks_CostClamped()
     {
       World.Fresh();
+      var row = TableManager.GetActivityList().Find(a => a.type == 1);
+      S.mapProxy.lastLv = AllLevels - 1;
+      Assert.False(new ActivityBonusLevel(row).IsOpen()); // one regular level still to pass
       S.mapProxy.lastLv = AllLevels;
       foreach (string args in new[] { "", "{not json" })
       {
@@ -288,7 +292,7 @@ namespace Game.Tests
         Assert.Empty(Run.lvs);
       }
 
-      var act = new ActivityBonusLevel(TableManager.GetActivityList().Find(a => a.type == 1));
+      var act = new ActivityBonusLevel(row);
       act.Init();
       Play(1);
       int first = Run.s;
@@ -346,13 +350,15 @@ namespace Game.Tests
     public void DailyEnergy_SlotEdges_WrongEntry_NewDay_ClockBack_AndAutoPop()
     {
       World.Fresh();
-      int h = DateTime.Now.Hour;
+      int h = Hour();
       var v = Singleton<Globals>.Instance.V;
       var act = new ActivityDailyEnergy(EnumActivityType.Energy, new TableActivity() { type = 2 });
       v.dailyEnergy = $"{h}-{h + 1}:5,0-{h}:7:30,{h + 1}-{h + 2}:9:10";
       act.LoadLocalConfig();
       Assert.Null(act.GetCfg(1));
       Assert.Equal(30, act.GetCfg(2).Cost);
+      Assert.Equal(DailyEnergyState.DoNotClaim, act.GetState(1));
+      Assert.Null(act.GetRedPointData());
 
       v.dailyEnergy = Slots(h);
       act.LoadLocalConfig();

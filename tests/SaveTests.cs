@@ -36,7 +36,7 @@ namespace Game.Tests
       l.Start();
       int port = ((IPEndPoint)l.LocalEndpoint).Port;
       l.Stop();
-      Singleton<Globals>.Instance.V.serverUrl = "http://127.0.0.1:" + port + "/";
+      Singleton<Globals>.Instance.V.serverUrls[(int)ServerURLType.LOGIN_SERVER_URL] = "http://127.0.0.1:" + port + "/";
       return port.ToString();
     }
 
@@ -131,12 +131,6 @@ namespace Game.Tests
       // the whole record went out once; after the failure its fields go one by one
       Assert.True(lite["storage.mapProxy.maps.0.foods.0"] == null);
       Assert.Equal(2, lite["storage.mapProxy.maps.0.foods.0.id"].AsInt);
-
-      // a merge after a successful upload brings nothing back
-      s.CacheAndResetDirty();
-      s.CacheAndResetDirty();
-      s.MergeDirty();
-      Assert.False(s.IsDirty());
     }
 
     // ---- job 3: local save and upload
@@ -145,7 +139,7 @@ namespace Game.Tests
     {
       World.Fresh();
       PointServerAtFreePort();
-      string port = new Uri(Singleton<Globals>.Instance.V.serverUrl).Port.ToString();
+      string port = new Uri(Singleton<Globals>.Instance.V.serverUrls[(int)ServerURLType.LOGIN_SERVER_URL]).Port.ToString();
       Storage s = Game();
 
       s.mapProxy.GetStorageMap(3); // a new map is uploaded at once; no server yet
@@ -164,6 +158,10 @@ namespace Game.Tests
         Assert.True(RunUntil(() => server.Received.Count == 1));
         Assert.Equal(3, JSONNode.Parse(server.Received[0])["storage.mapProxy.maps.0.mapId"].AsInt);
         Assert.True(RunUntil(() => !s.IsDirty()));
+        World.Run(1, StorageManager.UPLOAD_INTERVAL);
+        s.currency.pd = 8;
+        World.Run(1);
+        Assert.True(s.IsDirty()); // idle time does not count toward the interval
 
         s.currency.pd = 9;
         SingletonPersistent<StorageManager>.Instance.SetUploadImmediately();

@@ -101,6 +101,23 @@ namespace Game.Tests
     }
 
     [Fact]
+    public void UpdateDataShrinksAndGrowsTheListGivingDroppedItemsBack()
+    {
+      World.Fresh();
+      var view = Make(100);
+      var third = view.GetItemByIndex(2);
+      view.UpdateData(2);
+      Assert.Equal(new[] { 0, 1 }, Live(view, 2));
+      Assert.Equal(200, view.content.sizeDelta.y);
+      Assert.False(third.gameObject.activeSelf);
+      Assert.Equal("Pool", third.transform.parent.name);
+
+      view.UpdateData(10);
+      Assert.Equal(new[] { 0, 1, 2 }, Live(view, 10));
+      Assert.Same(third, view.GetItemByIndex(2));
+    }
+
+    [Fact]
     public void FocusEntryIsNeverRecycledAndStaysPinnedInView()
     {
       World.Fresh();

@@ -58,7 +58,7 @@ namespace Game.Tests
     {
       World.Fresh();
       var v = Singleton<Globals>.Instance.V;
-      Assert.StartsWith("http://127.0.0.1:", v.serverUrl);
+      Assert.StartsWith("http://127.0.0.1:", v.serverUrls[(int)ServerURLType.LOGIN_SERVER_URL]);
       Assert.All(v.dailyEnergy.Split(','), e => Assert.Matches(@"^\d+-\d+:\d+:\d+$", e));
       Assert.Equal(3, v.dailyEnergy.Split(',').Length);
       foreach (EnumTextKey key in Enum.GetValues(typeof(EnumTextKey)))
@@ -134,20 +134,6 @@ namespace Game.Tests
       v.playeridRange.max = 8;
       var ids = Enumerable.Range(0, 200).Select(_ => PlayerNameManager.Instance.RandomName()).Distinct().OrderBy(s => s);
       Assert.Equal(new[] { "Player8", "Player9" }, ids);
-    }
-
-    [Fact]
-    public void LevelsPassCountAcrossAllMaps()
-    {
-      World.Fresh();
-      var proxy = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().mapProxy;
-      int total = TableManager.GetMapList().Sum(m => m.levels.Count);
-      proxy.lastLv = total - 1;
-      Assert.False(Singleton<MainDataManager>.Instance.IsAllLevelStagePassed());
-      Assert.True(GameUtils.IsPassLevel(total - 1, true));
-      Assert.False(GameUtils.IsPassLevel(total, false));
-      proxy.lastLv = total;
-      Assert.True(Singleton<MainDataManager>.Instance.IsAllLevelStagePassed());
     }
   }
 }

@@ -208,14 +208,17 @@ namespace Game.Tests
       UITopWindow level = null;
       GameObject top = null;
       bool missingCalled = false;
-      UI.OpenGuideWindow("Story/Prefabs/UIGuider", w => guide = w);
-      UI.OpenLevelWindow("Island/Prefabs/island_scene", w => level = w);
-      UI.OpenTopWindow("Island/top_ui/Prefabs/top_ui", o => top = o);
+      UI.OpenGuideWindow("Story/Prefabs/UIGuider", w => guide = w, "step 1");
+      UI.OpenLevelWindow("Island/Prefabs/island_scene", w => level = w, "island");
+      UI.OpenTopWindow("Island/top_ui/Prefabs/top_ui", o => top = o, "coins");
       UI.OpenGuideWindow("Story/Prefabs/none", w => missingCalled = w == null);
       Assert.Same(Root.m_Guide, guide.transform.parent);
       Assert.Same(Root.m_Level, level.transform.parent);
       Assert.Same(Root.m_Top, top.transform.parent);
       Assert.True(guide.gameObject.activeInHierarchy && level.gameObject.activeInHierarchy && top.activeInHierarchy);
+      Assert.Equal("step 1", guide.m_Text.text);
+      Assert.Equal("island", level.m_Text.text);
+      Assert.Equal("coins", top.GetComponent<UITopWindow>().m_Text.text);
       Assert.True(missingCalled);
     }
 

@@ -129,6 +129,15 @@ namespace LoopScrollViewExtern
         public void UpdateData(int count)
         {
             m_dataCount = count;
+            // Items of the entries that a smaller count drops go back to their pools.
+            for (int i = m_dataCount; i < managedItems.Length; i++)
+            {
+                if (managedItems[i].item != null)
+                {
+                    RecycleItem(managedItems[i].item);
+                    ChangeShowCount(-1);
+                }
+            }
             // Rects are recomputed before the visibility pass because visibility is tested against
             // them.
             Array.Resize(ref managedItems, m_dataCount);

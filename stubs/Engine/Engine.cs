@@ -31,17 +31,15 @@ namespace UnityEngine
     public WaitForSeconds(float seconds) { m_Seconds = seconds; }
   }
 
-  /// <summary>A running coroutine; yielding it from another coroutine waits until it ends.</summary>
+  /// <summary>A running coroutine.</summary>
   public sealed class Coroutine : YieldInstruction
   {
     internal MonoBehaviour m_Owner;
-    internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
     internal IEnumerator m_Routine;
     internal bool m_Stopped;
     internal bool m_Done;
     internal int m_ResumeFrame;
     internal double m_ResumeTime;
-    internal Coroutine m_WaitFor;
 
     internal bool Finished { get { return m_Done || m_Stopped; } }
   }
@@ -78,8 +76,7 @@ namespace UnityEngine
       {
         if (co.Finished) continue;
         if (co.m_Owner.m_Destroyed || !co.m_Owner.gameObject.activeInHierarchy) { co.m_Stopped = true; continue; }
-        if (co.m_WaitFor != null ? !co.m_WaitFor.Finished
-            : Time.frameCount < co.m_ResumeFrame || Time.s_Time + 1e-5 < co.m_ResumeTime) continue;
+        if (Time.frameCount < co.m_ResumeFrame || Time.s_Time + 1e-5 < co.m_ResumeTime) continue;
         Advance(co);
       }
       s_Coroutines.RemoveAll(c => c.Finished);
@@ -178,7 +175,7 @@ namespace UnityEngine
       var go = b.gameObject;
       if (!go.activeInHierarchy)
       {
-        StopCoroutines(b, null);
+        StopCoroutines(b);
         if (b.m_EnableSent) { b.m_EnableSent = false; SendMessage(b, "OnDisable"); }
         return;
       }
@@ -256,7 +253,7 @@ namespace UnityEngine
     private static void EndBehaviour(MonoBehaviour mb)
     {
       if (mb.m_Destroyed) return;
-      StopCoroutines(mb, null);
+      StopCoroutines(mb);
       if (mb.m_EnableSent) { mb.m_EnableSent = false; SendMessage(mb, "OnDisable"); }
       if (mb.m_Awoken) { mb.m_Awoken = false; SendMessage(mb, "OnDestroy"); }
     }
@@ -272,45 +269,28 @@ namespace UnityEngine
         return null;
       }
       var co = new Coroutine { m_Owner = owner, m_Routine = routine };
-      co.m_Stack.Push(routine);
       s_Coroutines.Add(co);
       Advance(co);
       return co;
     }
 
-    internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+    internal static void StopCoroutines(MonoBehaviour owner)
     {
       foreach (var co in s_Coroutines)
-        if (ReferenceEquals(co.m_Owner, owner) && (routine == null || ReferenceEquals(co.m_Routine, routine)))
-          co.m_Stopped = true;
+        if (ReferenceEquals(co.m_Owner, owner)) co.m_Stopped = true;
     }
 
-    /// <summary>Runs the coroutine to its next yield and records what it waits for: null (or anything else) the
-    /// next frame, WaitForSeconds that much game time, a Coroutine its end; a yielded IEnumerator runs nested.</summary>
+    /// <summary>Runs the coroutine to its next yield and records when it goes on: after that much game time for
+    /// WaitForSeconds, else the next frame.</summary>
     private static void Advance(Coroutine co)
     {
-      co.m_WaitFor = null;
-      while (!co.Finished)
-      {
-        var top = co.m_Stack.Peek();
-        bool more;
-        try { more = top.MoveNext(); }
-        catch { co.m_Done = true; throw; }
-        if (co.m_Stopped) return;
-        if (!more)
-        {
-          co.m_Stack.Pop();
-          if (co.m_Stack.Count == 0) co.m_Done = true;
-          continue;
-        }
-        var y = top.Current;
-        if (y is IEnumerator nested) { co.m_Stack.Push(nested); continue; }
-        co.m_ResumeFrame = Time.frameCount + 1;
-        co.m_ResumeTime = 0;
-        if (y is WaitForSeconds w) co.m_ResumeTime = Time.s_Time + w.m_Seconds;
-        else if (y is Coroutine other) co.m_WaitFor = other;
-        return;
-      }
+      bool more;
+      try { more = co.m_Routine.MoveNext(); }
+      catch { co.m_Done = true; throw; }
+      if (co.m_Stopped) return;
+      if (!more) { co.m_Done = true; return; }
+      co.m_ResumeFrame = Time.frameCount + 1;
+      co.m_ResumeTime = co.m_Routine.Current is WaitForSeconds w ? Time.s_Time + w.m_Seconds : 0;
     }
   }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
     }
 
     public static Vector2 zero { get { return new Vector2(0, 0); } }
-    public static Vector2 one { get { return new Vector2(1, 1); } }
     public static Vector2 up { get { return new Vector2(0, 1); } }
 
     public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
@@ -46,7 +45,6 @@ namespace UnityEngine
     public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
     public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-    public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
     public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
     public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -98,7 +96,6 @@ namespace UnityEngine
     public static int Abs(int i) { return Math.Abs(i); }
     public static int RoundToInt(float f) { return (int)Math.Round(f); }
     public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-    public static int FloorToInt(float f) { return (int)Math.Floor(f); }
     public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
     public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
   }
@@ -114,11 +111,6 @@ namespace UnityEngine
     {
       if (maxExclusive <= minInclusive) return minInclusive;
       return s_Random.Next(minInclusive, maxExclusive);
-    }
-
-    public static float Range(float minInclusive, float maxInclusive)
-    {
-      return minInclusive + (float)s_Random.NextDouble() * (maxInclusive - minInclusive);
     }
   }
 }

@@ -34,9 +34,7 @@ namespace UnityEngine
     /// <summary>Marks the object for destruction at the end of the current (or next) Engine.Tick.</summary>
     public static void Destroy(Object obj) { Engine.MarkForDestroy(obj); }
 
-    public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
-    public static void DontDestroyOnLoad(Object target) { }
 
     /// <summary>A live copy of the object with its components and children, not parented.</summary>
     public static GameObject Instantiate(GameObject original) { return Cloner.Instantiate(original, null); }
@@ -95,11 +93,9 @@ namespace UnityEngine
     /// <summary>Runs the routine at once up to its first yield, then on later frames (see Engine.Tick).</summary>
     public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-    public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Stopped = true; }
 
-    public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
 
-    public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
+    public void StopAllCoroutines() { Engine.StopCoroutines(this); }
   }
 
   public sealed class GameObject : Object

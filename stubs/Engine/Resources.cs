@@ -19,10 +19,6 @@ namespace UnityEngine
 
   public class AudioClip : Object { }
 
-  public class Texture : Object { }
-
-  public class Texture2D : Texture { }
-
   /// <summary>Loads from the folder Root. Prefab file (path.prefab, plain text): line 1 the root's component
   /// types by class name; then "fieldName N" (length of a serialized array/list of the root's components) or
   /// "size W H" (the root's sizeDelta). Every null serialized field of an engine-object type gets a child object
@@ -46,7 +42,7 @@ namespace UnityEngine
       if (type.IsAssignableFrom(typeof(TextAsset)))
         foreach (var ext in new[] { ".json", ".txt" })
           if (File.Exists(file + ext)) return new TextAsset(File.ReadAllText(file + ext)) { name = shortName };
-      if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Texture) || type == typeof(Texture2D))
+      if (type == typeof(Sprite) || type == typeof(AudioClip))
       {
         var placeholder = (Object)Activator.CreateInstance(type);
         placeholder.name = shortName;

@@ -24,8 +24,6 @@ namespace UnityEngine
 
     public int childCount { get { return m_Children.Count; } }
 
-    public Transform GetChild(int index) { return m_Children[index]; }
-
     public void SetParent(Transform parent) { SetParent(parent, true); }
 
     /// <summary>Moves this object under parent (null: to the top), last among its new siblings. With
@@ -47,21 +45,6 @@ namespace UnityEngine
       if (wasActive != gameObject.activeInHierarchy) Engine.SyncTree(gameObject);
     }
 
-    /// <summary>A direct child by name, or a descendant by a path such as "a/b".</summary>
-    public Transform Find(string n)
-    {
-      Transform t = this;
-      foreach (var part in n.Split('/'))
-      {
-        Transform next = null;
-        foreach (var c in t.m_Children)
-          if (c.name == part) { next = c; break; }
-        if (next == null) return null;
-        t = next;
-      }
-      return t;
-    }
-
     public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
 
     public void SetSiblingIndex(int index)
@@ -73,8 +56,6 @@ namespace UnityEngine
     }
 
     public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-    public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
     /// <summary>A world point in this transform's local space.</summary>
     public Vector3 InverseTransformPoint(Vector3 worldPosition) { return worldPosition - position; }

@@ -21,7 +21,6 @@ namespace UnityEngine.Events
   {
     public void AddListener(UnityAction call) { m_Calls.Add(call); }
 
-    public void RemoveListener(UnityAction call) { m_Calls.RemoveAll(c => c == call); }
 
     public void Invoke()
     {
@@ -79,21 +78,19 @@ namespace UnityEngine.UI
     public float value { get { return m_Value; } set { m_Value = value; } }
   }
 
-  /// <summary>Scrolls its content by moving the content's anchoredPosition. With no viewport the view is the
-  /// ScrollRect's own rect.</summary>
+  /// <summary>Scrolls its content by moving the content's anchoredPosition. The view is the ScrollRect's own
+  /// rect.</summary>
   public class ScrollRect : UIBehaviour
   {
     [SerializeField] private RectTransform m_Content;
     [SerializeField] private bool m_Horizontal = true;
     [SerializeField] private bool m_Vertical = true;
-    private RectTransform m_Viewport;
 
     public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-    public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
     public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
     public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
 
-    protected RectTransform viewRect { get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; } }
+    protected RectTransform viewRect { get { return (RectTransform)transform; } }
 
     /// <summary>Sets the content's anchoredPosition, keeping it on the axes that do not scroll.</summary>
     protected virtual void SetContentAnchoredPosition(Vector2 position)

@@ -7,7 +7,7 @@ namespace CK.Slots
   /// <summary>
   /// Owns the game's save: loads it from the save file (or starts a new one), writes the whole save back to the
   /// file in the frame after it changed, and uploads its changes through HttpManager, at once after
-  /// SetUploadImmediately, otherwise every UPLOAD_INTERVAL seconds of game time while something is unsent.
+  /// SetUploadImmediately, otherwise UPLOAD_INTERVAL seconds of game time after the first unsent change.
   /// </summary>
   public class StorageManager : SingletonPersistent<StorageManager>
   {
@@ -48,8 +48,11 @@ namespace CK.Slots
         m_Storage.IsAutoDirty = false;
       }
 
+      if (!m_Storage.IsDirty())
+        return;
+      // The interval counts from the first unsent change.
       m_UploadTimer += Time.deltaTime;
-      if (m_Storage.IsDirty() && (m_UploadImmediately || m_UploadTimer >= UPLOAD_INTERVAL))
+      if (m_UploadImmediately || m_UploadTimer >= UPLOAD_INTERVAL)
       {
         bool immediately = m_UploadImmediately;
         m_UploadImmediately = false;
