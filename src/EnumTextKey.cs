@@ -5,13 +5,8 @@ public enum EnumTextKey
 {
   UI_common_ok,
   UI_common_cancel,
-  UI_common_close,
   UI_common_notice,
   UI_common_retry,
-  UI_common_claim,
-  UI_common_claimed,
-  UI_common_free,
-  UI_common_reward,
   UI_network_error,
   UI_network_offline,
   UI_diamond_not_enough,
