@@ -62,7 +62,7 @@ public class ActivityBonusLevel : IconActivity
             }
             catch (Exception ex)
             {
-                Debug.LogErrorFormat("Error: ActivityEnergyBuff has invalid args. args = {0}, exception = {1}", activityData.args, ex);
+                Debug.LogErrorFormat("Error: ActivityBonusLevel has invalid args. args = {0}, exception = {1}", activityData.args, ex);
                 extraInfo = null;
             }
         }

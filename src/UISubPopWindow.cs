@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// A pop window shown inside another pop window (UIRoot.AddChildToCurrentPopNode). It is hidden and
@@ -6,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class UISubPopWindow : UIStandaloneWindow
 {
+  public Text m_Text;
+
   private UIPopWindow m_Parent;
 
   /// <summary>
@@ -19,6 +22,15 @@ public class UISubPopWindow : UIStandaloneWindow
   public void SetParent(UIPopWindow parent)
   {
     m_Parent = parent;
+  }
+
+  /// <summary>
+  /// Shows its argument (a help page's topic, say) in its text.
+  /// </summary>
+  protected override void OnOpened(object arg)
+  {
+    base.OnOpened(arg);
+    m_Text.text = arg != null ? arg.ToString() : string.Empty;
   }
 
   /// <summary>

@@ -61,6 +61,13 @@ namespace Game.Tests
       for (int i = 0; i < stars; i++) Run.lvs[i].p = 1;
     }
 
+    /// <summary>Clicks the button the prefab wires by that name.</summary>
+    static void Click(Component window, string button)
+    {
+      foreach (Transform child in window.transform)
+        if (child.name == button) child.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+    }
+
     static void CloseRewardBox()
     {
       UnityEngine.Object.FindObjectOfType<UIShowBoxRewards>().Close();
@@ -152,7 +159,7 @@ namespace Game.Tests
       Assert.Equal(new[] { 9001 }, Run.bs);
       Assert.Equal(2, w.m_BoxAnimators[0].GetInteger("state"));
 
-      w.OnOK();
+      w.m_PlayButton.onClick.Invoke();
       Assert.Equal(UIDef.UIBonusLevelBegin, Top.name);
     }
 
@@ -187,8 +194,10 @@ namespace Game.Tests
       World.Run(11);
       Assert.Equal($"{h}-{h + 1} x5 FreeClaim", text(0));
 
-      page.OnHelp();
-      Assert.Equal(UIDef.UICommonHelp, UnityEngine.Object.FindObjectOfType<UISubPopWindow>().name);
+      Click(page, "helpButton");
+      var help = UnityEngine.Object.FindObjectOfType<UISubPopWindow>();
+      Assert.Equal(UIDef.UICommonHelp, help.name);
+      Assert.Equal("help_activity", help.m_Text.text);
 
       // A paid slot with too few gems opens the store and charges nothing.
       act.ClearClaimByIndex(2);
@@ -224,13 +233,13 @@ namespace Game.Tests
       Assert.False(icon.flyObj.activeSelf);
 
       act.IsAutoPopUp = true;
-      icon.OnClick();
+      Click(icon, "button");
       Assert.Equal(UIDef.UIChallenge, Top.name);
       Assert.False(act.IsAutoPopUp);
       Top.Close();
 
       Application.internetReachability = NetworkReachability.NotReachable;
-      icon.OnClick();
+      Click(icon, "button");
       Assert.NotNull(UnityEngine.Object.FindObjectOfType<UINetworkMsgBox>());
       Assert.Null(Top);
 
@@ -328,20 +337,20 @@ namespace Game.Tests
       World.Run(1);
       AssertCountdown(act.GetRefreshCountdown() + 1, w.m_TimeText.text);
 
-      w.OnRefresh();
+      w.m_RefreshButton.onClick.Invoke();
       Assert.Equal(70, S.currency.pd);
       Assert.Equal(1, Run.rc);
       Assert.NotEqual(old, Run.lvs.Select(l => l.id).ToList());
       Assert.True(w.m_PlayButton.gameObject.activeSelf);
       Assert.Equal("100", w.m_CostText.text);
 
-      w.OnRefresh();
+      w.m_RefreshButton.onClick.Invoke();
       Assert.Equal(70, S.currency.pd);
       Assert.Equal(1, Run.rc);
 
       Play(15);
       Run.bs = new System.Collections.Generic.List<int> { 9001, 9002, 9003 };
-      w.OnRefresh();
+      w.m_RefreshButton.onClick.Invoke();
       Assert.Equal(UIDef.UIStore, Top.name);
       Assert.Equal(70, S.currency.pd);
     }

@@ -154,7 +154,7 @@ namespace UnityEngine
       catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
     }
 
-    private static MethodInfo FindMessage(Type type, string message)
+    internal static MethodInfo FindMessage(Type type, string message)
     {
       if (s_Messages.TryGetValue((type, message), out var found)) return found;
       for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)

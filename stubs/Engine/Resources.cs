@@ -5,6 +5,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -59,10 +61,12 @@ namespace UnityEngine
       var lines = File.ReadAllLines(file);
       var root = new GameObject(Path.GetFileName(path)) { m_IsTemplate = true };
       var lengths = new Dictionary<string, int>();
+      var clicks = new List<string[]>();
       for (int i = 1; i < lines.Length; i++)
       {
         var parts = lines[i].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-        if (parts.Length == 3 && parts[0] == "size")
+        if (parts.Length == 3 && parts[0] == "click") clicks.Add(parts);
+        else if (parts.Length == 3 && parts[0] == "size")
           ((RectTransform)root.transform).sizeDelta = new Vector2(ParseFloat(parts[1]), ParseFloat(parts[2]));
         else if (parts.Length == 2) lengths[parts[0]] = int.Parse(parts[1]);
         else if (parts.Length > 0) Debug.LogWarning("Prefab " + path + ": line not understood: " + lines[i]);
@@ -75,8 +79,30 @@ namespace UnityEngine
         roots.Add(root.AddComponent(type));
       }
       foreach (var c in roots) Filler.Fill(c, lengths, true, 0);
+      foreach (var click in clicks) AddClick(root, roots, click[1], click[2]);
       s_Prefabs[path] = root;
       return root;
+    }
+
+    /// <summary>"click NAME METHOD": the Button in the root's field NAME (or a new child NAME with a Button) calls
+    /// METHOD of the root's component that has it, as a listener set in the editor would.</summary>
+    private static void AddClick(GameObject root, List<Component> roots, string name, string method)
+    {
+      Button button = null;
+      foreach (var c in roots)
+      {
+        var f = c.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (f != null && f.GetValue(c) is Button b) button = b;
+      }
+      if (button == null)
+      {
+        var child = new GameObject(name);
+        child.transform.SetParent(root.transform, false);
+        button = child.AddComponent<Button>();
+      }
+      var target = roots.Find(c => c is MonoBehaviour && Engine.FindMessage(c.GetType(), method) != null);
+      if (target == null) { Debug.LogError("Prefab " + root.name + ": no component has " + method); return; }
+      button.onClick.m_PersistentCalls.Add(new PersistentCall { m_Target = (MonoBehaviour)target, m_MethodName = method });
     }
 
     private static float ParseFloat(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
@@ -251,9 +277,8 @@ namespace UnityEngine
         return list;
       }
       var copy = Activator.CreateInstance(t, true);
-      foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && Copyable(f.FieldType))
-          f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
+      foreach (var f in Serialized.Fields(t))
+        if (Copyable(f.FieldType)) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
       return copy;
     }
   }

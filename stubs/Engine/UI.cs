@@ -9,21 +9,33 @@ namespace UnityEngine.Events
   public delegate void UnityAction();
   public delegate void UnityAction<T0>(T0 arg0);
 
+  /// <summary>A call kept in the prefab (the editor's persistent listener): the method of that name on the
+  /// target. RemoveAllListeners leaves it.</summary>
+  [System.Serializable]
+  public class PersistentCall
+  {
+    public MonoBehaviour m_Target;
+    public string m_MethodName;
+  }
+
+  [System.Serializable]
   public abstract class UnityEventBase
   {
+    [SerializeField] internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
     internal readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
     public void RemoveAllListeners() { m_Calls.Clear(); }
   }
 
-  /// <summary>A list of listeners called in the order they were added.</summary>
+  /// <summary>The prefab's calls, then the listeners in the order they were added.</summary>
+  [System.Serializable]
   public class UnityEvent : UnityEventBase
   {
     public void AddListener(UnityAction call) { m_Calls.Add(call); }
 
-
     public void Invoke()
     {
+      foreach (var p in m_PersistentCalls.ToArray()) Engine.SendMessage(p.m_Target, p.m_MethodName);
       foreach (var call in m_Calls.ToArray()) call();
     }
   }
@@ -64,9 +76,10 @@ namespace UnityEngine.UI
 
   public class Button : Selectable
   {
+    [System.Serializable]
     public class ButtonClickedEvent : UnityEvent { }
 
-    private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+    [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
     public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
   }
