@@ -22,8 +22,8 @@ namespace UnityEngine
   public class AudioClip : Object { }
 
   /// <summary>Loads from the folder Root. Prefab file (path.prefab, plain text): line 1 the root's component
-  /// types by class name; then "fieldName N" (length of a serialized array/list of the root's components) or
-  /// "size W H" (the root's sizeDelta). Every null serialized field of an engine-object type gets a child object
+  /// types by class name; then "fieldName N" (length of a serialized array/list of the root's components),
+  /// "size W H" (the root's sizeDelta) or "click NAME METHOD" (a button's call set in the editor). Every null serialized field of an engine-object type gets a child object
   /// named after the field (see Filler). The GameObject returned is a template: Instantiate makes the live copy.</summary>
   public static class Resources
   {
