@@ -219,6 +219,7 @@ public class UIManager : Singleton<UIManager>
   {
     if (m_TopPopWindow != null)
     {
+        m_OpenWindows.Remove(m_TopPopWindow.name);
         m_TopPopWindow.Release();
         m_PopUpWindows.Remove(m_TopPopWindow);
         m_TopPopWindow = null;

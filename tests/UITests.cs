@@ -69,6 +69,8 @@ namespace Game.Tests
       UI.CloseTopWindow();
       Assert.Same(a, UI.GetTopPopWindow());
       Assert.True(a.gameObject.activeSelf);
+      UI.OpenPopWindow(B); // CloseTopWindow let the name go
+      Assert.Equal(B, UI.GetTopPopWindow().name);
     }
 
     [Fact]
