@@ -37,9 +37,10 @@ public class ActivityChallengeIcon : ActivityEntranceIcon
     public override void FlyReward(int reward, System.Action callback)
     {
         progressText.text = "x" + reward;
-        _onFlyOver = callback;
+        _onFlyOver += callback;
         flyObj.SetActive(true);
-        // The callback fires after a fixed 1.3 s timer, not when an animation ends.
+        // The callback fires after a fixed 1.3 s timer, not when an animation ends. A second fly
+        // before it adds its callback, and the first timer runs both once.
         CK.Framework.TimerUtil.Timer.Start(1.3f, FlyProgressOver, false);
     }
 
@@ -47,11 +48,13 @@ public class ActivityChallengeIcon : ActivityEntranceIcon
     {
         // The timer can fire after the icon is destroyed. Unity's == makes a destroyed object
         // equal null, so the callback is skipped then.
-        if (gameObject == null)
+        if (this == null)
         {
             return;
         }
-        _onFlyOver?.Invoke();
+        var onFlyOver = _onFlyOver;
+        _onFlyOver = null;
+        onFlyOver?.Invoke();
         flyObj.SetActive(false);
     }
 

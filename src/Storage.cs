@@ -377,8 +377,8 @@ public class StorageAchieve : StorageItem {
 		set
 		{
 			// Marks only this object's own flag, and only while both the instance switch and the
-			// static dirty switch are on. Adding to or removing from the list returned by the
-			// getter sets no flag.
+			// static dirty switch are on; ToJsonLite then sends the whole list. Adding to or
+			// removing from the list returned by the getter sets no flag.
 			if(IsDirtyActive && StorageDirtyFlag.isDirtyActive) { IsDirty = true; }
 			_steps = value;
 		}
@@ -428,12 +428,12 @@ public class StorageAchieve : StorageItem {
 
 	/// <summary>
 	/// Writes changes as flat dotted keys into one shared object rather than as nested JSON. On the
-	/// first call after construction with firstCreate true, the whole object goes out under key
-	/// once and the flag is cleared, so every later call sends only changed step fields.
+	/// first call after construction with firstCreate true, and after a new steps list was
+	/// assigned, the whole object goes out under key; otherwise only changed step fields are sent.
 	/// </summary>
 	public void ToJsonLite(string key, JSONNode N)
 	{
-		if (isFirstCreated)
+		if (isFirstCreated || flag.isDirty)
 		{
 			isFirstCreated = false;
 			N [key] = ToJson ();
@@ -763,7 +763,9 @@ public class StorageActivity : StorageItem {
 
    	public void ToJsonLite(string key, JSONNode N)
    	{
-   		if (isFirstCreated) {
+   		// A child replaced or set to null through its setter marks this object, which then goes
+   		// out whole.
+   		if (isFirstCreated || flag.isDirty) {
    			isFirstCreated = false;
    			N [key] = ToJson ();
    			return;

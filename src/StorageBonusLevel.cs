@@ -179,8 +179,8 @@ public class StorageBonusLevel : StorageItem
         {
             var lKey = string.Format("{0}.{1}", key, "bs");
             N[lKey] = new SimpleJSON.JSONArray();
-            // In SimpleJSON, index -1 appends.
-            for (int i = 0; i < bs.Count; i++) N[lKey][-1] = bs[i];
+            // In SimpleJSON, index -1 appends. A null list goes out empty, as it loads back.
+            for (int i = 0; bs != null && i < bs.Count; i++) N[lKey][-1] = bs[i];
         }
         if (rcFlag.isDirty)
         {

@@ -14,7 +14,7 @@ public enum UIClick
     /// <summary>
     /// These four are set explicitly, so their place in the file does not affect their values.
     /// </summary>
-    UI_CLICK_LOBBY_REWARD_VIDE = 38001,
+    UI_CLICK_LOBBY_REWARD_VIDE = 38007,
     UI_CLICK_CLOSE_REWARD_VIDEO = 38004,
     UI_CLICK_POPUP_WATCHMORE = 38005,
     UI_CLICK_CLICKED_WATCHMORE = 38006,

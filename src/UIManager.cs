@@ -74,7 +74,7 @@ public class UIManager : Singleton<UIManager>
       return;
     }
     // The name is recorded before the asynchronous load starts, so a second request for the same
-    // window while it is still loading is rejected.
+    // window while it is still loading is rejected. A failed load lets it go again.
     m_OpenWindows.Add(name);
 
     LoadWindow(name, (obj) =>
@@ -102,7 +102,12 @@ public class UIManager : Singleton<UIManager>
         {
           Debug.LogErrorFormat("Error: UIPopWindow component NOT found! [{0}]", name);
           UnityEngine.Object.Destroy(obj);
+          m_OpenWindows.Remove(name);
         }
+      }
+      else
+      {
+        m_OpenWindows.Remove(name);
       }
     });
   }
@@ -153,14 +158,14 @@ public class UIManager : Singleton<UIManager>
 
   /// <summary>
   /// Pop windows queued by OpenPopWindow only reach the stack once the current top window has
-  /// finished hiding. With no top window there is no hide animation to wait for, so the queue is
-  /// flushed at once; null matches the null top window.
+  /// finished hiding. With no top window, or an inactive one, there is no hide animation to wait
+  /// for, so the queue is flushed at once as the top window's hide end.
   /// </summary>
   private void HideTopWindow()
   {
     if (m_TopPopWindow == null || !m_TopPopWindow.gameObject.activeSelf)
     {
-      OnPopWindowHideEnded(null);
+      OnPopWindowHideEnded(m_TopPopWindow);
     }
     else
     {
@@ -537,9 +542,9 @@ public class UIManager : Singleton<UIManager>
   public void ShowIndicator()
   {
     // Reference-counted spinner: the first call counts itself before loading. If HideIndicator
-    // brings the count back to 0 before the load finishes, the loaded object is destroyed instead
-    // of shown. Example: Show, Show, Hide leaves the count at 1 and the spinner stays; a second
-    // Hide destroys it.
+    // brings the count back to 0 before the load finishes, or an earlier load already placed a
+    // spinner, the loaded object is destroyed instead of shown. Example: Show, Show, Hide leaves
+    // the count at 1 and the spinner stays; a second Hide destroys it.
     if(m_Indicatorwindow == null && m_IndicatorShowCount == 0)
     {
       m_IndicatorShowCount++;
@@ -547,7 +552,7 @@ public class UIManager : Singleton<UIManager>
       {
         if (obj != null)
         {
-          if(m_IndicatorShowCount > 0  )
+          if(m_IndicatorShowCount > 0 && m_Indicatorwindow == null)
           {
             m_Indicatorwindow = obj.GetComponent<ProgressIndicatorController>();
             m_Indicatorwindow.transform.SetParent(UIRoot.Instance.m_Loading, false);

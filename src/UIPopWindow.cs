@@ -68,8 +68,9 @@ public class UIPopWindow : UIBase
       gameObject.SetActive(true);
     if (m_Animator != null)
     {
-      // A pending hide trigger is cleared so it cannot fire after open. Update(0) applies the new
-      // state this frame.
+      // A pending hide trigger is cleared so it cannot fire after open, and the hide counts as
+      // ended so a later Hide runs. Update(0) applies the new state this frame.
+      m_IsHidding = false;
       m_Animator.ResetTrigger("hide");
       m_Animator.SetTrigger("open");
       m_Animator.Update(0);

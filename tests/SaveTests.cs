@@ -131,6 +131,18 @@ namespace Game.Tests
       // the whole record went out once; after the failure its fields go one by one
       Assert.True(lite["storage.mapProxy.maps.0.foods.0"] == null);
       Assert.Equal(2, lite["storage.mapProxy.maps.0.foods.0.id"].AsInt);
+
+      // a list set to null goes out empty, as it loads back
+      s.CacheAndResetDirty();
+      s.activity.bonusLevel.bs = null;
+      Assert.Equal("{\"storage.activity.bonusLevel.bs\":[]}", s.ToJsonLite());
+
+      // a new, shorter list goes out whole
+      var achieve = StorageAchieve.Parse(JSONNode.Parse("{\"steps\":[{\"v\":1},{\"v\":2}]}"));
+      achieve.steps = new List<StorageAchieveItem> { achieve.steps[1] };
+      lite = new JSONObject();
+      achieve.ToJsonLite("a", lite);
+      Assert.Equal("{\"a\":{\"steps\":[{\"id\":0,\"step\":0,\"v\":2}]}}", lite.ToString());
     }
 
     // ---- job 3: local save and upload

@@ -138,6 +138,8 @@ namespace Game.Tests
       view.SetFocusIndex(50);
       Assert.Equal(-400, view.GetFocusItem().transform.localPosition.y);
       Assert.Contains(50, Live(view));
+      view.SetFocusIndex(2); // the old focus entry, out of view, goes back to the pool
+      Assert.Equal(new[] { 1, 2, 3 }, Live(view));
     }
 
     [Fact]

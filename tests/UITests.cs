@@ -71,6 +71,10 @@ namespace Game.Tests
       Assert.True(a.gameObject.activeSelf);
       UI.OpenPopWindow(B); // CloseTopWindow let the name go
       Assert.Equal(B, UI.GetTopPopWindow().name);
+
+      UI.GetTopPopWindow().gameObject.SetActive(false);
+      UI.OpenPopWindow(A); // an inactive top window has no hide to wait for
+      Assert.Equal(A, UI.GetTopPopWindow().name);
     }
 
     [Fact]
@@ -267,8 +271,10 @@ namespace Game.Tests
     {
       Boot();
       UIPopWindow a = null, b = null;
+      UISubPopWindow sub = null;
       UI.OpenPopWindow(A, w => a = w);
       typeof(UIBase).GetField("m_Animator", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(a, a.gameObject.AddComponent<Animator>());
+      UI.ShowSubPopWindow(Help, s => sub = s);
       UI.OpenPopWindow(B, w => b = w);
       Assert.Same(a, UI.GetTopPopWindow());
       Assert.False(b.gameObject.activeSelf);
@@ -276,6 +282,11 @@ namespace Game.Tests
       UI.OnPopWindowHideEnded(b);
       Assert.Same(a, UI.GetTopPopWindow());
       Assert.False(b.gameObject.activeSelf);
+
+      a.Show(); // calls the hide off; a later hide runs again
+      Assert.True(sub.gameObject.activeSelf);
+      a.Hide();
+      Assert.False(sub.gameObject.activeSelf);
 
       a.OnHideBack(); // the hide animation ended
       Assert.Same(b, UI.GetTopPopWindow());

@@ -154,6 +154,20 @@ namespace LoopScrollViewExtern
             {
                 return;
             }
+            // The old focus entry's item goes back to its own slot, or to its pool when out of view.
+            if (m_FocusIndex >= 0 && m_FocusIndex < managedItems.Length && m_FocusIndex != index && managedItems[m_FocusIndex].item != null)
+            {
+                if (ShouldItemSeenAtIndex(m_FocusIndex, true))
+                {
+                    SetPosForItemAtIndex(managedItems[m_FocusIndex].item, m_FocusIndex);
+                }
+                else
+                {
+                    RecycleItem(managedItems[m_FocusIndex].item);
+                    managedItems[m_FocusIndex].item = null;
+                    ChangeShowCount(-1);
+                }
+            }
             m_FocusIndex = index;
             LoopScrollItem item;
             if (managedItems[index].item != null)
@@ -219,12 +233,12 @@ namespace LoopScrollViewExtern
                     if (layoutType == ItemLayoutType.Vertical)
                     {
                         anchoredPosition.y = index * curSize.y + curSize.y / 2f - m_ScrollHeight / 2f;
-                        anchoredPosition.y = Mathf.Clamp(anchoredPosition.y, 0f, content.sizeDelta.y);
+                        anchoredPosition.y = Mathf.Clamp(anchoredPosition.y, 0f, content.sizeDelta.y - m_ScrollHeight);
                     }
                     else if (layoutType == ItemLayoutType.Horizontal)
                     {
                         anchoredPosition.x = -(index * curSize.x + curSize.x / 2f - m_ScrollWidth / 2f);
-                        anchoredPosition.x = Mathf.Clamp(anchoredPosition.x, -content.sizeDelta.x, 0f);
+                        anchoredPosition.x = Mathf.Clamp(anchoredPosition.x, -content.sizeDelta.x + m_ScrollWidth, 0f);
                     }
                     break;
             }
@@ -749,7 +763,7 @@ namespace LoopScrollViewExtern
             localPosCorners[0] = content.transform.InverseTransformPoint(corners[0]);
             localPosCorners[1] = content.transform.InverseTransformPoint(corners[2]);
             //展示区域在content上的位置
-            refRect = new Rect(((Vector2)localPosCorners[0]) - content.anchoredPosition,
+            refRect = new Rect(((Vector2)localPosCorners[0]) + content.anchoredPosition,
                 (Vector2)(localPosCorners[1] - localPosCorners[0]));
         }
 
