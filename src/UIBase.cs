@@ -15,7 +15,7 @@ public class UIBase : MonoBehaviour
 
   [SerializeField] protected Animator m_Animator;
 
-  protected virtual UIType GetUITpye()
+  protected virtual UIType GetUIType()
   {
     return UIType.Normal;
   }

@@ -10,7 +10,7 @@ public class UIManager : Singleton<UIManager>
   private UIPopWindow       m_TopPopWindow;
   private List<string>      m_OpenWindows;
 
-  private ProgressIndicatorController m_Indicatorwindow;
+  private ProgressIndicatorController m_IndicatorWindow;
   private int                         m_IndicatorShowCount;
 
   public UIManager()
@@ -379,7 +379,7 @@ public class UIManager : Singleton<UIManager>
     });
   }
 
-  public void ShowTextureMsgBox(Sprite sprite, int num, int propsType, string content, string btnText, Action callBack = null, bool showContent=false, bool useSpriteNatveSize = true)
+  public void ShowTextureMsgBox(Sprite sprite, int num, int propsType, string content, string btnText, Action callBack = null, bool showContent=false, bool useSpriteNativeSize = true)
   {
     UITextureMsgBox window = null;
     LoadWindow("Common/Prefabs/Get_common", (obj) =>
@@ -397,7 +397,7 @@ public class UIManager : Singleton<UIManager>
             num = num,
             propsId = propsType,
             showContent = showContent,
-            useIconNativeSize = useSpriteNatveSize
+            useIconNativeSize = useSpriteNativeSize
           };
           window.m_CallBack = callBack;
           window.Open(arg);
@@ -465,13 +465,13 @@ public class UIManager : Singleton<UIManager>
     });
   }
 
-  public void ShowBoxRewardMsgBox(List<Props> propsList, string changName, UIShowBoxRewards.UIShowBoxType boxType, Action callback=null)
+  public void ShowBoxRewardMsgBox(List<Props> propsList, string reason, UIShowBoxRewards.UIShowBoxType boxType, Action callback=null)
   {
     // Props are credited before the box is loaded, so the reward is granted even if the box never
     // appears.
     for(int i=0; i < propsList.Count; ++i)
     {
-        CurrencyManager.Instance.IncProps(propsList[i].id, propsList[i].amount, changName);
+        CurrencyManager.Instance.IncProps(propsList[i].id, propsList[i].amount, reason);
     }
 
     var reward = new UIShowBoxRewards.UIShowBoxRewardsArgs()
@@ -545,17 +545,17 @@ public class UIManager : Singleton<UIManager>
     // brings the count back to 0 before the load finishes, or an earlier load already placed a
     // spinner, the loaded object is destroyed instead of shown. Example: Show, Show, Hide leaves
     // the count at 1 and the spinner stays; a second Hide destroys it.
-    if(m_Indicatorwindow == null && m_IndicatorShowCount == 0)
+    if(m_IndicatorWindow == null && m_IndicatorShowCount == 0)
     {
       m_IndicatorShowCount++;
       LoadWindow("loading/Prefabs/indicator_spin", (obj) =>
       {
         if (obj != null)
         {
-          if(m_IndicatorShowCount > 0 && m_Indicatorwindow == null)
+          if(m_IndicatorShowCount > 0 && m_IndicatorWindow == null)
           {
-            m_Indicatorwindow = obj.GetComponent<ProgressIndicatorController>();
-            m_Indicatorwindow.transform.SetParent(UIRoot.Instance.m_Loading, false);
+            m_IndicatorWindow = obj.GetComponent<ProgressIndicatorController>();
+            m_IndicatorWindow.transform.SetParent(UIRoot.Instance.m_Loading, false);
           }
           else
           {
@@ -577,10 +577,10 @@ public class UIManager : Singleton<UIManager>
     {
       m_IndicatorShowCount = 0;
     }
-    if(m_Indicatorwindow != null && m_IndicatorShowCount == 0)
+    if(m_IndicatorWindow != null && m_IndicatorShowCount == 0)
     {
-      UnityEngine.Object.Destroy(m_Indicatorwindow.gameObject);
-      m_Indicatorwindow = null;
+      UnityEngine.Object.Destroy(m_IndicatorWindow.gameObject);
+      m_IndicatorWindow = null;
     }
   }
 }

@@ -11,7 +11,7 @@ public class UIPopWindow : UIBase
   public Action m_CallBack;
 
   protected bool m_IsClose;
-  protected bool m_IsHidding;
+  protected bool m_IsHiding;
   private bool m_IsShowOver;
 
   /// <summary>
@@ -21,7 +21,7 @@ public class UIPopWindow : UIBase
   public bool CanCloseByMask = true;
   private List<UISubPopWindow> m_SubPopWindows = new List<UISubPopWindow>();
 
-  protected override UIBase.UIType GetUITpye()
+  protected override UIBase.UIType GetUIType()
   {
       return UIBase.UIType.PopWindow;
   }
@@ -70,7 +70,7 @@ public class UIPopWindow : UIBase
     {
       // A pending hide trigger is cleared so it cannot fire after open, and the hide counts as
       // ended so a later Hide runs. Update(0) applies the new state this frame.
-      m_IsHidding = false;
+      m_IsHiding = false;
       m_Animator.ResetTrigger("hide");
       m_Animator.SetTrigger("open");
       m_Animator.Update(0);
@@ -86,7 +86,7 @@ public class UIPopWindow : UIBase
     {
       for(int i=0; i < m_SubPopWindows.Count; ++i)
       {
-        if(m_SubPopWindows[i].IsActivity)
+        if(m_SubPopWindows[i].IsActive)
         {
           m_SubPopWindows[i].Show();
         }
@@ -100,7 +100,7 @@ public class UIPopWindow : UIBase
   public sealed override void Hide()
   {
     // Prevents a second hide trigger while a hide animation is still running.
-    if(m_IsHidding) return;
+    if(m_IsHiding) return;
     OnHide();
     for(int i=0; i < m_SubPopWindows.Count; ++i)
     {
@@ -109,7 +109,7 @@ public class UIPopWindow : UIBase
 
     if (m_Animator!=null && gameObject.activeSelf)
     {
-      m_IsHidding = true;
+      m_IsHiding = true;
       m_Animator.ResetTrigger("open");
       m_Animator.SetTrigger("hide");
     }
@@ -139,7 +139,7 @@ public class UIPopWindow : UIBase
 
   public virtual void OnHideBack()
   {
-    m_IsHidding = false;
+    m_IsHiding = false;
     m_IsShowOver = false;
     // On close, the window unregisters from the manager, closes its sub windows and then runs the
     // callback. A plain hide only deactivates it and lets the manager show the next queued window.
@@ -202,7 +202,7 @@ public class UIPopWindow : UIBase
     return m_SubPopWindows.Count;
   }
 
-  public List<UISubPopWindow> GetSubWinows()
+  public List<UISubPopWindow> GetSubWindows()
   {
     return m_SubPopWindows;
   }

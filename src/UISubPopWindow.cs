@@ -14,7 +14,7 @@ public class UISubPopWindow : UIStandaloneWindow
   /// <summary>
   /// Still open: the parent shows it again when the parent is shown.
   /// </summary>
-  public bool IsActivity
+  public bool IsActive
   {
     get { return !m_IsClose; }
   }
