@@ -36,29 +36,27 @@ public class ActivityDailyEnergy : MainTableActivity
     private long GetNow()
     {
         // Storage timestamps use StableLocalTime, while GetState reads the hour from DateTime.Now.
-        long now = TimeUtil.StableLocalTime;
-        return now;
+        return TimeUtil.StableLocalTime;
     }
 
     private bool IsSameDay()
     {
-        StorageActivity activity = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().activity;
+        StorageActivity activity = SingletonPersistent<StorageManager>.Instance.GetStorage().activity;
         long time = activity.energy.time;
         return Utils.IsSameDay(time, GetNow());
     }
 
     private bool IsCheat()
     {
-        StorageActivity activity = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().activity;
+        StorageActivity activity = SingletonPersistent<StorageManager>.Instance.GetStorage().activity;
         long time = activity.energy.time;
         // A stored time later than now is treated as a rolled-back clock.
-        bool res = time > GetNow();
-        return res;
+        return time > GetNow();
     }
 
     private bool IsClaimed(int index)
     {
-        StorageActivity activity = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().activity;
+        StorageActivity activity = SingletonPersistent<StorageManager>.Instance.GetStorage().activity;
         return activity.energy.index.Contains(index);
     }
 
@@ -96,10 +94,10 @@ public class ActivityDailyEnergy : MainTableActivity
                 }
 
                 // 奖励
-                int rev = 0;
-                if (int.TryParse(parts[1], out rev))
+                int reward = 0;
+                if (int.TryParse(parts[1], out reward))
                 {
-                    cfg.Reward = rev;
+                    cfg.Reward = reward;
                 }
 
                 // 付费
@@ -118,20 +116,17 @@ public class ActivityDailyEnergy : MainTableActivity
 
     public override RedPointData GetRedPointData()
     {
+        // Slot indexes are 1-based, 1 to 3.
+        for (int i = 1; i <= 3; ++i)
         {
-            // Slot indexes are 1-based, 1 to 3.
-            for (int i = 1; i <= 3; ++i)
+            DailyEnergyState state = GetState(i);
+            if (state == DailyEnergyState.FreeClaim)
             {
-                DailyEnergyState state = GetState(i);
-                if (state == DailyEnergyState.FreeClaim)
+                return new RedPointData()
                 {
-                    RedPointData data = new RedPointData()
-                    {
-                        Type = RedPointType.Number,
-                        Num = 1,
-                    };
-                    return data;
-                }
+                    Type = RedPointType.Number,
+                    Num = 1,
+                };
             }
         }
         return null;
@@ -183,8 +178,7 @@ public class ActivityDailyEnergy : MainTableActivity
         {
             DailyEnergyCfg cfg = m_Cfg[index - 1];
             DailyEnergyState res = DailyEnergyState.DoNotClaim;
-            DateTime time = DateTime.Now;
-            int hour = time.Hour;
+            int hour = DateTime.Now.Hour;
             int begin = cfg.Begin;
             int end = cfg.End;
             // With Begin 12 and End 14: hour 11 gives DoNotClaim, hours 12 to 13 give FreeClaim,
@@ -225,7 +219,7 @@ public class ActivityDailyEnergy : MainTableActivity
         // No reset happens while the clock looks rolled back.
         if (!IsSameDay() && !IsCheat())
         {
-            StorageActivity activity = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().activity;
+            StorageActivity activity = SingletonPersistent<StorageManager>.Instance.GetStorage().activity;
             activity.energy.index = new List<int>();
             activity.energy.time = GetNow();
         }
@@ -233,7 +227,7 @@ public class ActivityDailyEnergy : MainTableActivity
 
     public void SetClaimed(int id)
     {
-        StorageActivity activity = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().activity;
+        StorageActivity activity = SingletonPersistent<StorageManager>.Instance.GetStorage().activity;
         List<int> index = activity.energy.index;
         index.Add(id);
         activity.energy.index = index;
@@ -243,7 +237,7 @@ public class ActivityDailyEnergy : MainTableActivity
 
     public void ClearClaimByIndex(int id)
     {
-        StorageActivity activity = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().activity;
+        StorageActivity activity = SingletonPersistent<StorageManager>.Instance.GetStorage().activity;
         List<int> index = activity.energy.index;
         if (index.Contains(id))
         {
@@ -267,15 +261,15 @@ public class ActivityDailyEnergy : MainTableActivity
     #region 内部接口
     public void Clear()
     {
-        StorageActivity activity = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().activity;
+        StorageActivity activity = SingletonPersistent<StorageManager>.Instance.GetStorage().activity;
         activity.energy.index = new List<int>();
         // Time 0 lies on an earlier day, so the next CheckReset starts fresh.
         activity.energy.time = 0;
     }
 
-    public  int GetTotalRewrdCount()
+    public int GetTotalRewardCount()
     {
-        StorageActivity activity = SingletonPersistent<CK.Slots.StorageManager>.Instance.GetStorage().activity;
+        StorageActivity activity = SingletonPersistent<StorageManager>.Instance.GetStorage().activity;
         return activity.energy.index.Count;
     }
     #endregion
