@@ -105,13 +105,13 @@ public class ActivityBonusLevelController : UIPopWindow
         SingletonPersistent<SoundManager>.Instance.PlayEffectMusic(EnumAudioKey.snd_BtnNormal);
         // The callback is cleared before Close and handed to OpenNextLevel, so it runs after the
         // next stage window rather than with this one.
-        var _callback = m_CallBack;
+        var callback = m_CallBack;
         m_CallBack = null;
         Close();
-        activity.OpenNextLevel(_callback);
+        activity.OpenNextLevel(callback);
 
         Singleton<LogMan>.Instance.EventRecord("level", "bonuslevel", "eventEnter",
-            _callback == null ? "click" : "auto");
+            callback == null ? "click" : "auto");
     }
 
     public void OnRefresh()
@@ -341,7 +341,7 @@ public class ActivityBonusLevelController : UIPopWindow
         {
             float startValue = m_StarSlider.value;
             // Fraction of the bar to add. Going from 14 to 15 stars out of 15 adds 1/15.
-            float uppenValue = (curStars - lastStars) / totalStars;
+            float addedValue = (curStars - lastStars) / totalStars;
             lastStars = curStars;
 
             // 进度条动效
@@ -361,7 +361,7 @@ public class ActivityBonusLevelController : UIPopWindow
                     {
                         percent = duration / m_SliderDuration;
                     }
-                    m_StarSlider.value = startValue + uppenValue * percent;
+                    m_StarSlider.value = startValue + addedValue * percent;
                 }
             }
 

@@ -41,7 +41,7 @@ public class ActivityChallengeIcon : ActivityEntranceIcon
         flyObj.SetActive(true);
         // The callback fires after a fixed 1.3 s timer, not when an animation ends. A second fly
         // before it adds its callback, and the first timer runs both once.
-        CK.Framework.TimerUtil.Timer.Start(1.3f, FlyProgressOver, false);
+        Timer.Start(1.3f, FlyProgressOver, false);
     }
 
     private void FlyProgressOver()
