@@ -4,9 +4,9 @@ using System.Collections.Generic;
 public class PlayerNameManager : Singleton<PlayerNameManager>
 {
     private int totalWeight;
-    private PlayerNameManager.IPlayerNameMaker debugMaker;
+    private IPlayerNameMaker debugMaker;
 
-    private List<PlayerNameManager.IPlayerNameMaker> makerList = new List<PlayerNameManager.IPlayerNameMaker>();
+    private List<IPlayerNameMaker> makerList = new List<IPlayerNameMaker>();
 
     public string RandomName()
     {
@@ -77,18 +77,18 @@ public class PlayerNameManager : Singleton<PlayerNameManager>
         this.totalWeight = 0;
         var tableList = TableManager.GetPlayerNameList();
         // Order matters: English must stay first because RandomName falls back to makerList[0].
-        var usMarker = new PlayerNameManager.FullNameMaker(SystemLanguage.English) { weight = Singleton<Globals>.Instance.V.usNameWeight };
-        this.makerList.Add(usMarker);
-        var jpMarker = new PlayerNameManager.ChineseNameMaker(SystemLanguage.Japanese) { weight = Singleton<Globals>.Instance.V.jpNameWeight };
-        this.makerList.Add(jpMarker);
-        var krMarker = new PlayerNameManager.ChineseNameMaker(SystemLanguage.Korean) { weight = Singleton<Globals>.Instance.V.krNameWeight };
-        this.makerList.Add(krMarker);
-        var cnMarker = new PlayerNameManager.ChineseNameMaker(SystemLanguage.Chinese) { weight = Singleton<Globals>.Instance.V.cnNameWeight };
-        this.makerList.Add(cnMarker);
-        var ruMarker = new PlayerNameManager.SimpleNameMaker(SystemLanguage.Russian) { weight = Singleton<Globals>.Instance.V.ruNameWeight };
-        this.makerList.Add(ruMarker);
-        var frMarker = new PlayerNameManager.SimpleNameMaker(SystemLanguage.French) { weight = Singleton<Globals>.Instance.V.frNameWeight };
-        this.makerList.Add(frMarker);
+        var usMaker = new FullNameMaker(SystemLanguage.English) { weight = Singleton<Globals>.Instance.V.usNameWeight };
+        this.makerList.Add(usMaker);
+        var jpMaker = new ChineseNameMaker(SystemLanguage.Japanese) { weight = Singleton<Globals>.Instance.V.jpNameWeight };
+        this.makerList.Add(jpMaker);
+        var krMaker = new ChineseNameMaker(SystemLanguage.Korean) { weight = Singleton<Globals>.Instance.V.krNameWeight };
+        this.makerList.Add(krMaker);
+        var cnMaker = new ChineseNameMaker(SystemLanguage.Chinese) { weight = Singleton<Globals>.Instance.V.cnNameWeight };
+        this.makerList.Add(cnMaker);
+        var ruMaker = new SimpleNameMaker(SystemLanguage.Russian) { weight = Singleton<Globals>.Instance.V.ruNameWeight };
+        this.makerList.Add(ruMaker);
+        var frMaker = new SimpleNameMaker(SystemLanguage.French) { weight = Singleton<Globals>.Instance.V.frNameWeight };
+        this.makerList.Add(frMaker);
 
         // Weight alone decides selection, even for a maker whose tables stay empty. Such a maker
         // then yields an empty or blank name.
@@ -103,45 +103,45 @@ public class PlayerNameManager : Singleton<PlayerNameManager>
             // Empty cells are skipped, so each column can hold a different number of entries.
             if (!string.IsNullOrEmpty(table.usName))
             {
-                usMarker.AddName(table.usName);
+                usMaker.AddName(table.usName);
             }
             if (!string.IsNullOrEmpty(table.usSurname))
             {
-                usMarker.AddSurname(table.usSurname);
+                usMaker.AddSurname(table.usSurname);
             }
             if (!string.IsNullOrEmpty(table.jpName))
             {
-                jpMarker.AddName(table.jpName);
+                jpMaker.AddName(table.jpName);
             }
             if (!string.IsNullOrEmpty(table.jpSurname))
             {
-                jpMarker.AddSurname(table.jpSurname);
+                jpMaker.AddSurname(table.jpSurname);
             }
             if (!string.IsNullOrEmpty(table.krName))
             {
-                krMarker.AddName(table.krName);
+                krMaker.AddName(table.krName);
             }
             if (!string.IsNullOrEmpty(table.krSurname))
             {
-                krMarker.AddSurname(table.krSurname);
+                krMaker.AddSurname(table.krSurname);
             }
             if (!string.IsNullOrEmpty(table.cnName))
             {
-                cnMarker.AddName(table.cnName);
+                cnMaker.AddName(table.cnName);
             }
             if (!string.IsNullOrEmpty(table.cnSurname))
             {
-                cnMarker.AddSurname(table.cnSurname);
+                cnMaker.AddSurname(table.cnSurname);
             }
             // Russian and French use SimpleNameMaker, which has no surnames, so only first-name
             // columns are read.
             if (!string.IsNullOrEmpty(table.ruName))
             {
-                ruMarker.AddName(table.ruName);
+                ruMaker.AddName(table.ruName);
             }
             if (!string.IsNullOrEmpty(table.frName))
             {
-                frMarker.AddName(table.frName);
+                frMaker.AddName(table.frName);
             }
         }
     }
@@ -151,7 +151,7 @@ public class PlayerNameManager : Singleton<PlayerNameManager>
 
     }
 
-    public class SimpleNameMaker : PlayerNameManager.IPlayerNameMaker
+    public class SimpleNameMaker : IPlayerNameMaker
     {
         protected SystemLanguage language;
         protected List<string> names = new List<string>();
@@ -194,7 +194,7 @@ public class PlayerNameManager : Singleton<PlayerNameManager>
         }
     }
 
-    public class FullNameMaker : PlayerNameManager.SimpleNameMaker
+    public class FullNameMaker : SimpleNameMaker
     {
         private List<string> surnames = new List<string>();
 
@@ -242,7 +242,7 @@ public class PlayerNameManager : Singleton<PlayerNameManager>
         }
     }
 
-    public class ChineseNameMaker : PlayerNameManager.FullNameMaker
+    public class ChineseNameMaker : FullNameMaker
     {
         public ChineseNameMaker(SystemLanguage language) : base(language)
         {
