@@ -76,7 +76,7 @@ public static class StorageExtension
 	public static void Validate(this StorageAvatar _this)
 	{
 		// Like is accrued first, so pieces that expire below still earn for the elapsed days.
-		CalcualteLike(_this);
+		CalculateLike(_this);
 
 		int now = TimeUtil.StableLocalTime;
 
@@ -98,7 +98,7 @@ public static class StorageExtension
 
 	public static List<TableAvatar> ValidateAndNotifyWearing(this StorageAvatar _this)
 	{
-		CalcualteLike(_this);
+		CalculateLike(_this);
 
 		List<TableAvatar> expiredWearingTables = new List<TableAvatar>();
 
@@ -127,7 +127,7 @@ public static class StorageExtension
 		return expiredWearingTables;
 	}
 
-	public static void CalcualteLike(this StorageAvatar _this)
+	public static void CalculateLike(this StorageAvatar _this)
 	{
 		int now = TimeUtil.StableLocalTime;
 		// Zero means like has never been calculated, so the first call only stamps the time.
@@ -258,10 +258,10 @@ public static class StorageExtension
 							// no table entry.
 							_this.adorns.RemoveAll(adornId =>
 							{
-								TableAvatar table0 = TableManager.GetAvatarByID(adornId);
-								if (table0 != null)
+								TableAvatar adornTable = TableManager.GetAvatarByID(adornId);
+								if (adornTable != null)
 								{
-									return GameUtils.UseSameSlot(table0, table);
+									return GameUtils.UseSameSlot(adornTable, table);
 								}
 								else
 								{

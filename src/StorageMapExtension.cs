@@ -145,12 +145,12 @@ public static class StorageMapExtension
 		return food == null ? 1 : food.lv;
 	}
 
-	public static void SetFoodLevel(this StorageMap _this, int contentId, int level)
+	public static void SetFoodLevel(this StorageMap _this, int foodId, int level)
 	{
 		StorageFood food = null;
 		for (int i = 0; i < _this.foods.Count; ++i)
 		{
-			if (_this.foods[i].id == contentId)
+			if (_this.foods[i].id == foodId)
 			{
 				food = _this.foods[i];
 				break;
@@ -161,7 +161,7 @@ public static class StorageMapExtension
 		{
 			food = new StorageFood(true)
 			{
-				id = contentId,
+				id = foodId,
 			};
 			_this.foods.Add(food);
 		}
@@ -195,25 +195,25 @@ public static class StorageMapExtension
 	{
 		// Sums stored levels only, so an item never set adds 0, not its implied 1. Two foods
 		// stored at 3 and 2 give 5.
-		int totalLen = 0;
+		int totalLevel = 0;
 		for (int i = 0; i < _this.foods.Count; ++i)
 		{
-			totalLen += _this.foods[i].lv;
+			totalLevel += _this.foods[i].lv;
 		}
 
-		return totalLen;
+		return totalLevel;
 	}
 
 	// 得到厨师的升级总数
 	public static int GetCurrentTotalCookUpgradeLevel(this StorageMap _this)
 	{
-		int totalLen = 0;
+		int totalLevel = 0;
 		for (int i = 0; i < _this.contents.Count; ++i)
 		{
-			totalLen += _this.contents[i].lv;
+			totalLevel += _this.contents[i].lv;
 		}
 
-		return totalLen;
+		return totalLevel;
 	}
 
 	// Tasks

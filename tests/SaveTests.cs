@@ -271,7 +271,7 @@ namespace Game.Tests
       a.SetWearing(T(3003), false);
       Assert.Equal(new List<int> { 3002 }, a.adorns);
 
-      a.CalcualteLike(); // first call only stamps the time
+      a.CalculateLike(); // first call only stamps the time
       int stamp = a.likeTS;
       Assert.Equal(0, a.like);
 
