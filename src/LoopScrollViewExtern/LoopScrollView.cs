@@ -317,7 +317,7 @@ namespace LoopScrollViewExtern
                     {
                         var pos = item.transform.localPosition;
                         pos.y = -y - itemHeight;
-                        item.transform.transform.localPosition = pos;
+                        item.transform.localPosition = pos;
                     }
                     else if (y < ((m_FocusIndex + 1) * itemHeight - m_ScrollHeight))
                     {
@@ -400,7 +400,7 @@ namespace LoopScrollViewExtern
 
         private void UpdateCriticalItems()
         {
-            for (int type = 0; type <= 3; type++)
+            for (int type = CriticalItemType.UpToHide; type <= CriticalItemType.DownToShow; type++)
             {
                 if (!IsCriticalItemTypeValid(type))
                 {
@@ -529,7 +529,7 @@ namespace LoopScrollViewExtern
         }
 
         //判断Item是否应该被显示
-        private bool ShouldItemSeenAtIndex(int index, bool ignorFocus = false)
+        private bool ShouldItemSeenAtIndex(int index, bool ignoreFocus = false)
         {
             if (index < 0 || index >= m_dataCount)
             {
@@ -537,7 +537,7 @@ namespace LoopScrollViewExtern
             }
             // The focus entry always counts as visible, so it is never recycled while it is
             // focused.
-            if (!ignorFocus && m_FocusIndex == index)
+            if (!ignoreFocus && m_FocusIndex == index)
             {
                 return true;
             }
@@ -646,8 +646,7 @@ namespace LoopScrollViewExtern
             {
                 return null;
             }
-            var item = itemPool.GetItem();
-            return item;
+            return itemPool.GetItem();
         }
 
         void UpdateManagedItems()
