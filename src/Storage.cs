@@ -544,7 +544,7 @@ public class StorageAchieveItem : StorageItem {
 			if(idFlag.isDirty) { return true; }
 			if(stepFlag.isDirty) { return true; }
 			if(vFlag.isDirty) { return true; }
-			return false;;
+			return false;
 		}
 		set { flag.isDirty = value; }
 	}

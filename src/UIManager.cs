@@ -248,10 +248,7 @@ public class UIManager : Singleton<UIManager>
 
   private void LoadWindow(string name, Action<GameObject> onLoaded)
   {
-      ResourceManager.LoadUI(name, obj =>
-      {
-        onLoaded(obj);
-      });
+      ResourceManager.LoadUI(name, onLoaded);
   }
 
   public void OpenLevelWindow(string name, Action<UITopWindow> onLoaded=null, object args=null)
