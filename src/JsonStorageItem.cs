@@ -163,9 +163,9 @@ public class StorageMap : StorageItem
 			}
 			if (levs != null)
 			{
-				foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> levy in levs)
+				foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> lev in levs)
 				{
-					if (levy.Value.IsDirty)
+					if (lev.Value.IsDirty)
 					{
 						return true;
 					}
@@ -173,9 +173,9 @@ public class StorageMap : StorageItem
 			}
 			if (contents != null)
 			{
-				for (int num = 0; num < contents.Count; num++)
+				for (int i = 0; i < contents.Count; i++)
 				{
-					if (contents[num].IsDirty)
+					if (contents[i].IsDirty)
 					{
 						return true;
 					}
@@ -183,9 +183,9 @@ public class StorageMap : StorageItem
 			}
 			if (foods != null)
 			{
-				for (int num2 = 0; num2 < foods.Count; num2++)
+				for (int i = 0; i < foods.Count; i++)
 				{
-					if (foods[num2].IsDirty)
+					if (foods[i].IsDirty)
 					{
 						return true;
 					}
@@ -223,9 +223,9 @@ public class StorageMap : StorageItem
 			}
 			if (levs != null)
 			{
-				foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> levy in levs)
+				foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> lev in levs)
 				{
-					if (levy.Value.IsAutoDirty)
+					if (lev.Value.IsAutoDirty)
 					{
 						return true;
 					}
@@ -233,9 +233,9 @@ public class StorageMap : StorageItem
 			}
 			if (contents != null)
 			{
-				for (int num = 0; num < contents.Count; num++)
+				for (int i = 0; i < contents.Count; i++)
 				{
-					if (contents[num].IsAutoDirty)
+					if (contents[i].IsAutoDirty)
 					{
 						return true;
 					}
@@ -243,9 +243,9 @@ public class StorageMap : StorageItem
 			}
 			if (foods != null)
 			{
-				for (int num2 = 0; num2 < foods.Count; num2++)
+				for (int i = 0; i < foods.Count; i++)
 				{
-					if (foods[num2].IsAutoDirty)
+					if (foods[i].IsAutoDirty)
 					{
 						return true;
 					}
@@ -269,23 +269,23 @@ public class StorageMap : StorageItem
 			mapIdFlag.isAutoDirty = value;
 			if (levs != null)
 			{
-				foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> levy in levs)
+				foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> lev in levs)
 				{
-					levy.Value.IsAutoDirty = value;
+					lev.Value.IsAutoDirty = value;
 				}
 			}
 			if (contents != null)
 			{
-				for (int num = 0; num < contents.Count; num++)
+				for (int i = 0; i < contents.Count; i++)
 				{
-					contents[num].IsAutoDirty = value;
+					contents[i].IsAutoDirty = value;
 				}
 			}
 			if (foods != null)
 			{
-				for (int num2 = 0; num2 < foods.Count; num2++)
+				for (int i = 0; i < foods.Count; i++)
 				{
-					foods[num2].IsAutoDirty = value;
+					foods[i].IsAutoDirty = value;
 				}
 			}
 			stageFlag.isAutoDirty = value;
@@ -303,23 +303,23 @@ public class StorageMap : StorageItem
 		mapIdFlag.Merge();
 		if (levs != null)
 		{
-			foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> levy in levs)
+			foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> lev in levs)
 			{
-				levy.Value.MergeDirty();
+				lev.Value.MergeDirty();
 			}
 		}
 		if (contents != null)
 		{
-			for (int num = 0; num < contents.Count; num++)
+			for (int i = 0; i < contents.Count; i++)
 			{
-				contents[num].MergeDirty();
+				contents[i].MergeDirty();
 			}
 		}
 		if (foods != null)
 		{
-			for (int num2 = 0; num2 < foods.Count; num2++)
+			for (int i = 0; i < foods.Count; i++)
 			{
-				foods[num2].MergeDirty();
+				foods[i].MergeDirty();
 			}
 		}
 		stageFlag.Merge();
@@ -336,23 +336,23 @@ public class StorageMap : StorageItem
 		mapIdFlag.CacheAndReset();
 		if (levs != null)
 		{
-			foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> levy in levs)
+			foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> lev in levs)
 			{
-				levy.Value.CacheAndResetDirty();
+				lev.Value.CacheAndResetDirty();
 			}
 		}
 		if (contents != null)
 		{
-			for (int num = 0; num < contents.Count; num++)
+			for (int i = 0; i < contents.Count; i++)
 			{
-				contents[num].CacheAndResetDirty();
+				contents[i].CacheAndResetDirty();
 			}
 		}
 		if (foods != null)
 		{
-			for (int num2 = 0; num2 < foods.Count; num2++)
+			for (int i = 0; i < foods.Count; i++)
 			{
-				foods[num2].CacheAndResetDirty();
+				foods[i].CacheAndResetDirty();
 			}
 		}
 		stageFlag.CacheAndReset();
@@ -373,53 +373,53 @@ public class StorageMap : StorageItem
 		{
 			// The target node is flat: the dotted string is a single key, not a nested path. For
 			// example, key "maps.0" gives the entry "maps.0.mapId".
-			string aSKey = string.Format("{0}.{1}", key, "mapId");
-			N[aSKey] = mapId;
+			string fieldKey = string.Format("{0}.{1}", key, "mapId");
+			N[fieldKey] = mapId;
 		}
 		if (levs != null)
 		{
-			foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> levy in levs)
+			foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> lev in levs)
 			{
 				// Dictionary entries are addressed by their string key. For example, "maps.0" plus
 				// level key "7" hands "maps.0.levs.7" to the level, which appends its own field
 				// names.
-				string key2 = string.Format("{0}.{1}.{2}", key, "levs", levy.Key);
-				levy.Value.ToJsonLite(key2, N);
+				string childKey = string.Format("{0}.{1}.{2}", key, "levs", lev.Key);
+				lev.Value.ToJsonLite(childKey, N);
 			}
 		}
 		if (contents != null)
 		{
-			for (int num = 0; num < contents.Count; num++)
+			for (int i = 0; i < contents.Count; i++)
 			{
 				// List elements are addressed by position. For example, element 2 gets
 				// "maps.0.contents.2", so reordering or inserting into the list changes which path
 				// an element is written under.
-				string key3 = string.Format("{0}.{1}.{2}", key, "contents", num);
-				contents[num].ToJsonLite(key3, N);
+				string childKey = string.Format("{0}.{1}.{2}", key, "contents", i);
+				contents[i].ToJsonLite(childKey, N);
 			}
 		}
 		if (foods != null)
 		{
-			for (int num2 = 0; num2 < foods.Count; num2++)
+			for (int i = 0; i < foods.Count; i++)
 			{
-				string key4 = string.Format("{0}.{1}.{2}", key, "foods", num2);
-				foods[num2].ToJsonLite(key4, N);
+				string childKey = string.Format("{0}.{1}.{2}", key, "foods", i);
+				foods[i].ToJsonLite(childKey, N);
 			}
 		}
 		if (stageFlag.isDirty)
 		{
-			string aSKey2 = string.Format("{0}.{1}", key, "stage");
-			N[aSKey2] = stage;
+			string fieldKey = string.Format("{0}.{1}", key, "stage");
+			N[fieldKey] = stage;
 		}
 		if (tasksFlag.isDirty)
 		{
-			string aSKey3 = string.Format("{0}.{1}", key, "tasks");
+			string fieldKey = string.Format("{0}.{1}", key, "tasks");
 			// A dirty tasks list is always rewritten as a whole array, never per element. Index -1
 			// appends in SimpleJSON.
-			N[aSKey3] = new SimpleJSON.JSONArray();
-			for (int num3 = 0; num3 < tasks.Count; num3++)
+			N[fieldKey] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < tasks.Count; i++)
 			{
-				N[aSKey3][-1] = tasks[num3];
+				N[fieldKey][-1] = tasks[i];
 			}
 		}
 	}
@@ -430,42 +430,42 @@ public class StorageMap : StorageItem
 	/// </summary>
 	public SimpleJSON.JSONNode ToJson()
 	{
-		SimpleJSON.JSONObject jSONObject = new SimpleJSON.JSONObject();
-		jSONObject["mapId"] = mapId;
+		SimpleJSON.JSONObject json = new SimpleJSON.JSONObject();
+		json["mapId"] = mapId;
 		if (levs != null)
 		{
-			jSONObject["levs"] = new SimpleJSON.JSONObject();
-			foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> levy in levs)
+			json["levs"] = new SimpleJSON.JSONObject();
+			foreach (System.Collections.Generic.KeyValuePair<string, StorageLevel> lev in levs)
 			{
-				jSONObject["levs"][levy.Key] = levy.Value.ToJson();
+				json["levs"][lev.Key] = lev.Value.ToJson();
 			}
 		}
 		if (contents != null)
 		{
-			jSONObject["contents"] = new SimpleJSON.JSONArray();
-			for (int num = 0; num < contents.Count; num++)
+			json["contents"] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < contents.Count; i++)
 			{
-				jSONObject["contents"][-1] = contents[num].ToJson();
+				json["contents"][-1] = contents[i].ToJson();
 			}
 		}
 		if (foods != null)
 		{
-			jSONObject["foods"] = new SimpleJSON.JSONArray();
-			for (int num2 = 0; num2 < foods.Count; num2++)
+			json["foods"] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < foods.Count; i++)
 			{
-				jSONObject["foods"][-1] = foods[num2].ToJson();
+				json["foods"][-1] = foods[i].ToJson();
 			}
 		}
-		jSONObject["stage"] = stage;
+		json["stage"] = stage;
 		if (tasks != null)
 		{
-			jSONObject["tasks"] = new SimpleJSON.JSONArray();
-			for (int num3 = 0; num3 < tasks.Count; num3++)
+			json["tasks"] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < tasks.Count; i++)
 			{
-				jSONObject["tasks"][-1] = tasks[num3];
+				json["tasks"][-1] = tasks[i];
 			}
 		}
-		return jSONObject;
+		return json;
 	}
 
 	/// <summary>
@@ -486,15 +486,15 @@ public class StorageMap : StorageItem
 		if (N["levs"] != null)
 		{
 			storageMap._levs = new System.Collections.Generic.Dictionary<string, StorageLevel>();
-			foreach (System.Collections.Generic.KeyValuePair<string, SimpleJSON.JSONNode> levy in N["levs"])
+			foreach (System.Collections.Generic.KeyValuePair<string, SimpleJSON.JSONNode> lev in N["levs"])
 			{
 				// Entries with an empty key or a null value are dropped rather than added to the
 				// dictionary.
-				if (string.IsNullOrEmpty(levy.Key) || levy.Value == null)
+				if (string.IsNullOrEmpty(lev.Key) || lev.Value == null)
 				{
 					continue;
 				}
-				storageMap.levs.Add(levy.Key, StorageLevel.Parse(levy.Value));
+				storageMap.levs.Add(lev.Key, StorageLevel.Parse(lev.Value));
 			}
 		}
 		if (N["contents"] != null)
@@ -502,35 +502,35 @@ public class StorageMap : StorageItem
 			storageMap._contents = new System.Collections.Generic.List<StorageContent>();
 			// A key that is present but not an array leaves an empty list, not the list from the
 			// field initializer and not null.
-			SimpleJSON.JSONArray asArray = N["contents"].AsArray;
-			if (asArray != null)
+			SimpleJSON.JSONArray array = N["contents"].AsArray;
+			if (array != null)
 			{
-				for (int num = 0; num < asArray.Count; num++)
+				for (int i = 0; i < array.Count; i++)
 				{
 					// Skipping a null element shifts every later element down one place. The
 					// rebuilt list's indexes, which ToJsonLite uses as path segments, are those of
 					// the compacted list.
-					if (asArray[num] == null)
+					if (array[i] == null)
 					{
 						continue;
 					}
-					storageMap.contents.Add(StorageContent.Parse(asArray[num]));
+					storageMap.contents.Add(StorageContent.Parse(array[i]));
 				}
 			}
 		}
 		if (N["foods"] != null)
 		{
 			storageMap._foods = new System.Collections.Generic.List<StorageFood>();
-			SimpleJSON.JSONArray asArray2 = N["foods"].AsArray;
-			if (asArray2 != null)
+			SimpleJSON.JSONArray array = N["foods"].AsArray;
+			if (array != null)
 			{
-				for (int num2 = 0; num2 < asArray2.Count; num2++)
+				for (int i = 0; i < array.Count; i++)
 				{
-					if (asArray2[num2] == null)
+					if (array[i] == null)
 					{
 						continue;
 					}
-					storageMap.foods.Add(StorageFood.Parse(asArray2[num2]));
+					storageMap.foods.Add(StorageFood.Parse(array[i]));
 				}
 			}
 		}
@@ -541,16 +541,16 @@ public class StorageMap : StorageItem
 		if (N["tasks"] != null)
 		{
 			storageMap._tasks = new System.Collections.Generic.List<int>();
-			SimpleJSON.JSONArray asArray3 = N["tasks"].AsArray;
-			if (asArray3 != null)
+			SimpleJSON.JSONArray array = N["tasks"].AsArray;
+			if (array != null)
 			{
-				for (int num3 = 0; num3 < asArray3.Count; num3++)
+				for (int i = 0; i < array.Count; i++)
 				{
-					if (asArray3[num3] == null)
+					if (array[i] == null)
 					{
 						continue;
 					}
-					storageMap.tasks.Add(asArray3[num3].AsInt);
+					storageMap.tasks.Add(array[i].AsInt);
 				}
 			}
 		}
@@ -622,9 +622,9 @@ public class StorageMapProxy : StorageItem
 			}
 			if (maps != null)
 			{
-				for (int num = 0; num < maps.Count; num++)
+				for (int i = 0; i < maps.Count; i++)
 				{
-					if (maps[num].IsDirty)
+					if (maps[i].IsDirty)
 					{
 						return true;
 					}
@@ -652,9 +652,9 @@ public class StorageMapProxy : StorageItem
 			}
 			if (maps != null)
 			{
-				for (int num = 0; num < maps.Count; num++)
+				for (int i = 0; i < maps.Count; i++)
 				{
-					if (maps[num].IsAutoDirty)
+					if (maps[i].IsAutoDirty)
 					{
 						return true;
 					}
@@ -671,9 +671,9 @@ public class StorageMapProxy : StorageItem
 			flag.isAutoDirty = value;
 			if (maps != null)
 			{
-				for (int num = 0; num < maps.Count; num++)
+				for (int i = 0; i < maps.Count; i++)
 				{
-					maps[num].IsAutoDirty = value;
+					maps[i].IsAutoDirty = value;
 				}
 			}
 			lastLvFlag.isAutoDirty = value;
@@ -685,9 +685,9 @@ public class StorageMapProxy : StorageItem
 		base.MergeDirty();
 		if (maps != null)
 		{
-			for (int num = 0; num < maps.Count; num++)
+			for (int i = 0; i < maps.Count; i++)
 			{
-				maps[num].MergeDirty();
+				maps[i].MergeDirty();
 			}
 		}
 		lastLvFlag.Merge();
@@ -698,9 +698,9 @@ public class StorageMapProxy : StorageItem
 		base.CacheAndResetDirty();
 		if (maps != null)
 		{
-			for (int num = 0; num < maps.Count; num++)
+			for (int i = 0; i < maps.Count; i++)
 			{
-				maps[num].CacheAndResetDirty();
+				maps[i].CacheAndResetDirty();
 			}
 		}
 		lastLvFlag.CacheAndReset();
@@ -716,34 +716,34 @@ public class StorageMapProxy : StorageItem
 		}
 		if (maps != null)
 		{
-			for (int num = 0; num < maps.Count; num++)
+			for (int i = 0; i < maps.Count; i++)
 			{
 				// Nesting compounds the dotted paths. For example, a proxy under key "mp" writes
 				// the first map's stage as "mp.maps.0.stage".
-				string key2 = string.Format("{0}.{1}.{2}", key, "maps", num);
-				maps[num].ToJsonLite(key2, N);
+				string childKey = string.Format("{0}.{1}.{2}", key, "maps", i);
+				maps[i].ToJsonLite(childKey, N);
 			}
 		}
 		if (lastLvFlag.isDirty)
 		{
-			string aSKey = string.Format("{0}.{1}", key, "lastLv");
-			N[aSKey] = lastLv;
+			string fieldKey = string.Format("{0}.{1}", key, "lastLv");
+			N[fieldKey] = lastLv;
 		}
 	}
 
 	public SimpleJSON.JSONNode ToJson()
 	{
-		SimpleJSON.JSONObject jSONObject = new SimpleJSON.JSONObject();
+		SimpleJSON.JSONObject json = new SimpleJSON.JSONObject();
 		if (maps != null)
 		{
-			jSONObject["maps"] = new SimpleJSON.JSONArray();
-			for (int num = 0; num < maps.Count; num++)
+			json["maps"] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < maps.Count; i++)
 			{
-				jSONObject["maps"][-1] = maps[num].ToJson();
+				json["maps"][-1] = maps[i].ToJson();
 			}
 		}
-		jSONObject["lastLv"] = lastLv;
-		return jSONObject;
+		json["lastLv"] = lastLv;
+		return json;
 	}
 
 	public static StorageMapProxy Parse(SimpleJSON.JSONNode N)
@@ -752,16 +752,16 @@ public class StorageMapProxy : StorageItem
 		if (N["maps"] != null)
 		{
 			storageMapProxy._maps = new System.Collections.Generic.List<StorageMap>();
-			SimpleJSON.JSONArray asArray = N["maps"].AsArray;
-			if (asArray != null)
+			SimpleJSON.JSONArray array = N["maps"].AsArray;
+			if (array != null)
 			{
-				for (int num = 0; num < asArray.Count; num++)
+				for (int i = 0; i < array.Count; i++)
 				{
-					if (asArray[num] == null)
+					if (array[i] == null)
 					{
 						continue;
 					}
-					storageMapProxy.maps.Add(StorageMap.Parse(asArray[num]));
+					storageMapProxy.maps.Add(StorageMap.Parse(array[i]));
 				}
 			}
 		}
@@ -874,27 +874,27 @@ public class StorageNews : StorageItem
 		}
 		if (newsIdsFlag.isDirty)
 		{
-			string aSKey = string.Format("{0}.{1}", key, "newsIds");
-			N[aSKey] = new SimpleJSON.JSONArray();
-			for (int num = 0; num < newsIds.Count; num++)
+			string fieldKey = string.Format("{0}.{1}", key, "newsIds");
+			N[fieldKey] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < newsIds.Count; i++)
 			{
-				N[aSKey][-1] = newsIds[num];
+				N[fieldKey][-1] = newsIds[i];
 			}
 		}
 	}
 
 	public SimpleJSON.JSONNode ToJson()
 	{
-		SimpleJSON.JSONObject jSONObject = new SimpleJSON.JSONObject();
+		SimpleJSON.JSONObject json = new SimpleJSON.JSONObject();
 		if (newsIds != null)
 		{
-			jSONObject["newsIds"] = new SimpleJSON.JSONArray();
-			for (int num = 0; num < newsIds.Count; num++)
+			json["newsIds"] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < newsIds.Count; i++)
 			{
-				jSONObject["newsIds"][-1] = newsIds[num];
+				json["newsIds"][-1] = newsIds[i];
 			}
 		}
-		return jSONObject;
+		return json;
 	}
 
 	public static StorageNews Parse(SimpleJSON.JSONNode N)
@@ -903,16 +903,16 @@ public class StorageNews : StorageItem
 		if (N["newsIds"] != null)
 		{
 			storageNews._newsIds = new System.Collections.Generic.List<int>();
-			SimpleJSON.JSONArray asArray = N["newsIds"].AsArray;
-			if (asArray != null)
+			SimpleJSON.JSONArray array = N["newsIds"].AsArray;
+			if (array != null)
 			{
-				for (int num = 0; num < asArray.Count; num++)
+				for (int i = 0; i < array.Count; i++)
 				{
-					if (asArray[num] == null)
+					if (array[i] == null)
 					{
 						continue;
 					}
-					storageNews.newsIds.Add(asArray[num].AsInt);
+					storageNews.newsIds.Add(array[i].AsInt);
 				}
 			}
 		}
@@ -1019,16 +1019,16 @@ public class StorageNewUpgrade : StorageItem
 		}
 		if (readNewUpgradesFlag.isDirty)
 		{
-			string aSKey = string.Format("{0}.{1}", key, "readNewUpgrades");
-			N[aSKey] = readNewUpgrades;
+			string fieldKey = string.Format("{0}.{1}", key, "readNewUpgrades");
+			N[fieldKey] = readNewUpgrades;
 		}
 	}
 
 	public SimpleJSON.JSONNode ToJson()
 	{
-		SimpleJSON.JSONObject jSONObject = new SimpleJSON.JSONObject();
-		jSONObject["readNewUpgrades"] = readNewUpgrades;
-		return jSONObject;
+		SimpleJSON.JSONObject json = new SimpleJSON.JSONObject();
+		json["readNewUpgrades"] = readNewUpgrades;
+		return json;
 	}
 
 	public static StorageNewUpgrade Parse(SimpleJSON.JSONNode N)
@@ -1109,9 +1109,9 @@ public class StorageOffer : StorageItem
 			}
 			if (festivalOffers != null)
 			{
-				for (int num = 0; num < festivalOffers.Count; num++)
+				for (int i = 0; i < festivalOffers.Count; i++)
 				{
-					if (festivalOffers[num].IsDirty)
+					if (festivalOffers[i].IsDirty)
 					{
 						return true;
 					}
@@ -1139,9 +1139,9 @@ public class StorageOffer : StorageItem
 			}
 			if (festivalOffers != null)
 			{
-				for (int num = 0; num < festivalOffers.Count; num++)
+				for (int i = 0; i < festivalOffers.Count; i++)
 				{
-					if (festivalOffers[num].IsAutoDirty)
+					if (festivalOffers[i].IsAutoDirty)
 					{
 						return true;
 					}
@@ -1158,9 +1158,9 @@ public class StorageOffer : StorageItem
 			}
 			if (festivalOffers != null)
 			{
-				for (int num = 0; num < festivalOffers.Count; num++)
+				for (int i = 0; i < festivalOffers.Count; i++)
 				{
-					festivalOffers[num].IsAutoDirty = value;
+					festivalOffers[i].IsAutoDirty = value;
 				}
 			}
 		}
@@ -1175,9 +1175,9 @@ public class StorageOffer : StorageItem
 		}
 		if (festivalOffers != null)
 		{
-			for (int num = 0; num < festivalOffers.Count; num++)
+			for (int i = 0; i < festivalOffers.Count; i++)
 			{
-				festivalOffers[num].MergeDirty();
+				festivalOffers[i].MergeDirty();
 			}
 		}
 	}
@@ -1191,9 +1191,9 @@ public class StorageOffer : StorageItem
 		}
 		if (festivalOffers != null)
 		{
-			for (int num = 0; num < festivalOffers.Count; num++)
+			for (int i = 0; i < festivalOffers.Count; i++)
 			{
-				festivalOffers[num].CacheAndResetDirty();
+				festivalOffers[i].CacheAndResetDirty();
 			}
 		}
 	}
@@ -1208,36 +1208,36 @@ public class StorageOffer : StorageItem
 		}
 		if (starter != null)
 		{
-			string key2 = string.Format("{0}.{1}", key, "starter");
-			starter.ToJsonLite(key2, N);
+			string childKey = string.Format("{0}.{1}", key, "starter");
+			starter.ToJsonLite(childKey, N);
 		}
 		if (festivalOffers != null)
 		{
-			for (int num = 0; num < festivalOffers.Count; num++)
+			for (int i = 0; i < festivalOffers.Count; i++)
 			{
 				// Festival offers are addressed by list index, like map contents.
-				string key3 = string.Format("{0}.{1}.{2}", key, "festivalOffers", num);
-				festivalOffers[num].ToJsonLite(key3, N);
+				string childKey = string.Format("{0}.{1}.{2}", key, "festivalOffers", i);
+				festivalOffers[i].ToJsonLite(childKey, N);
 			}
 		}
 	}
 
 	public SimpleJSON.JSONNode ToJson()
 	{
-		SimpleJSON.JSONObject jSONObject = new SimpleJSON.JSONObject();
+		SimpleJSON.JSONObject json = new SimpleJSON.JSONObject();
 		if (starter != null)
 		{
-			jSONObject["starter"] = starter.ToJson();
+			json["starter"] = starter.ToJson();
 		}
 		if (festivalOffers != null)
 		{
-			jSONObject["festivalOffers"] = new SimpleJSON.JSONArray();
-			for (int num = 0; num < festivalOffers.Count; num++)
+			json["festivalOffers"] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < festivalOffers.Count; i++)
 			{
-				jSONObject["festivalOffers"][-1] = festivalOffers[num].ToJson();
+				json["festivalOffers"][-1] = festivalOffers[i].ToJson();
 			}
 		}
-		return jSONObject;
+		return json;
 	}
 
 	public static StorageOffer Parse(SimpleJSON.JSONNode N)
@@ -1252,16 +1252,16 @@ public class StorageOffer : StorageItem
 		if (N["festivalOffers"] != null)
 		{
 			storageOffer._festivalOffers = new System.Collections.Generic.List<StorageFestivalOffer>();
-			SimpleJSON.JSONArray asArray = N["festivalOffers"].AsArray;
-			if (asArray != null)
+			SimpleJSON.JSONArray array = N["festivalOffers"].AsArray;
+			if (array != null)
 			{
-				for (int num = 0; num < asArray.Count; num++)
+				for (int i = 0; i < array.Count; i++)
 				{
-					if (asArray[num] == null)
+					if (array[i] == null)
 					{
 						continue;
 					}
-					storageOffer.festivalOffers.Add(StorageFestivalOffer.Parse(asArray[num]));
+					storageOffer.festivalOffers.Add(StorageFestivalOffer.Parse(array[i]));
 				}
 			}
 		}
@@ -1355,9 +1355,9 @@ public class StoragePromotion : StorageItem
 			}
 			if (promotions != null)
 			{
-				for (int num = 0; num < promotions.Count; num++)
+				for (int i = 0; i < promotions.Count; i++)
 				{
-					if (promotions[num].IsDirty)
+					if (promotions[i].IsDirty)
 					{
 						return true;
 					}
@@ -1389,9 +1389,9 @@ public class StoragePromotion : StorageItem
 			}
 			if (promotions != null)
 			{
-				for (int num = 0; num < promotions.Count; num++)
+				for (int i = 0; i < promotions.Count; i++)
 				{
-					if (promotions[num].IsAutoDirty)
+					if (promotions[i].IsAutoDirty)
 					{
 						return true;
 					}
@@ -1412,9 +1412,9 @@ public class StoragePromotion : StorageItem
 			flag.isAutoDirty = value;
 			if (promotions != null)
 			{
-				for (int num = 0; num < promotions.Count; num++)
+				for (int i = 0; i < promotions.Count; i++)
 				{
-					promotions[num].IsAutoDirty = value;
+					promotions[i].IsAutoDirty = value;
 				}
 			}
 			curFlag.isAutoDirty = value;
@@ -1427,9 +1427,9 @@ public class StoragePromotion : StorageItem
 		base.MergeDirty();
 		if (promotions != null)
 		{
-			for (int num = 0; num < promotions.Count; num++)
+			for (int i = 0; i < promotions.Count; i++)
 			{
-				promotions[num].MergeDirty();
+				promotions[i].MergeDirty();
 			}
 		}
 		curFlag.Merge();
@@ -1441,9 +1441,9 @@ public class StoragePromotion : StorageItem
 		base.CacheAndResetDirty();
 		if (promotions != null)
 		{
-			for (int num = 0; num < promotions.Count; num++)
+			for (int i = 0; i < promotions.Count; i++)
 			{
-				promotions[num].CacheAndResetDirty();
+				promotions[i].CacheAndResetDirty();
 			}
 		}
 		curFlag.CacheAndReset();
@@ -1460,50 +1460,50 @@ public class StoragePromotion : StorageItem
 		}
 		if (promotions != null)
 		{
-			for (int num = 0; num < promotions.Count; num++)
+			for (int i = 0; i < promotions.Count; i++)
 			{
-				string key2 = string.Format("{0}.{1}.{2}", key, "promotions", num);
-				promotions[num].ToJsonLite(key2, N);
+				string childKey = string.Format("{0}.{1}.{2}", key, "promotions", i);
+				promotions[i].ToJsonLite(childKey, N);
 			}
 		}
 		if (curFlag.isDirty)
 		{
-			string aSKey = string.Format("{0}.{1}", key, "cur");
-			N[aSKey] = new SimpleJSON.JSONArray();
+			string fieldKey = string.Format("{0}.{1}", key, "cur");
+			N[fieldKey] = new SimpleJSON.JSONArray();
 			// A dirty cur is rewritten as a whole array of strings.
-			for (int num2 = 0; num2 < cur.Count; num2++)
+			for (int i = 0; i < cur.Count; i++)
 			{
-				N[aSKey][-1] = cur[num2];
+				N[fieldKey][-1] = cur[i];
 			}
 		}
 		if (ltFlag.isDirty)
 		{
-			string aSKey2 = string.Format("{0}.{1}", key, "lt");
-			N[aSKey2] = lt;
+			string fieldKey = string.Format("{0}.{1}", key, "lt");
+			N[fieldKey] = lt;
 		}
 	}
 
 	public SimpleJSON.JSONNode ToJson()
 	{
-		SimpleJSON.JSONObject jSONObject = new SimpleJSON.JSONObject();
+		SimpleJSON.JSONObject json = new SimpleJSON.JSONObject();
 		if (promotions != null)
 		{
-			jSONObject["promotions"] = new SimpleJSON.JSONArray();
-			for (int num = 0; num < promotions.Count; num++)
+			json["promotions"] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < promotions.Count; i++)
 			{
-				jSONObject["promotions"][-1] = promotions[num].ToJson();
+				json["promotions"][-1] = promotions[i].ToJson();
 			}
 		}
 		if (cur != null)
 		{
-			jSONObject["cur"] = new SimpleJSON.JSONArray();
-			for (int num2 = 0; num2 < cur.Count; num2++)
+			json["cur"] = new SimpleJSON.JSONArray();
+			for (int i = 0; i < cur.Count; i++)
 			{
-				jSONObject["cur"][-1] = cur[num2];
+				json["cur"][-1] = cur[i];
 			}
 		}
-		jSONObject["lt"] = lt;
-		return jSONObject;
+		json["lt"] = lt;
+		return json;
 	}
 
 	public static StoragePromotion Parse(SimpleJSON.JSONNode N)
@@ -1512,32 +1512,32 @@ public class StoragePromotion : StorageItem
 		if (N["promotions"] != null)
 		{
 			storagePromotion._promotions = new System.Collections.Generic.List<StoragePromotionItem>();
-			SimpleJSON.JSONArray asArray = N["promotions"].AsArray;
-			if (asArray != null)
+			SimpleJSON.JSONArray array = N["promotions"].AsArray;
+			if (array != null)
 			{
-				for (int num = 0; num < asArray.Count; num++)
+				for (int i = 0; i < array.Count; i++)
 				{
-					if (asArray[num] == null)
+					if (array[i] == null)
 					{
 						continue;
 					}
-					storagePromotion.promotions.Add(StoragePromotionItem.Parse(asArray[num]));
+					storagePromotion.promotions.Add(StoragePromotionItem.Parse(array[i]));
 				}
 			}
 		}
 		if (N["cur"] != null)
 		{
 			storagePromotion._cur = new System.Collections.Generic.List<string>();
-			SimpleJSON.JSONArray asArray2 = N["cur"].AsArray;
-			if (asArray2 != null)
+			SimpleJSON.JSONArray array = N["cur"].AsArray;
+			if (array != null)
 			{
-				for (int num2 = 0; num2 < asArray2.Count; num2++)
+				for (int i = 0; i < array.Count; i++)
 				{
-					if (asArray2[num2] == null)
+					if (array[i] == null)
 					{
 						continue;
 					}
-					storagePromotion.cur.Add(asArray2[num2].Value);
+					storagePromotion.cur.Add(array[i].Value);
 				}
 			}
 		}
