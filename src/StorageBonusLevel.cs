@@ -221,27 +221,27 @@ public class StorageBonusLevel : StorageItem
         if (N["lvs"] != null)
         {
             rData._lvs = new System.Collections.Generic.List<StorageBonusLevelData>();
-            var lsN0 = N["lvs"].AsArray;
-            if (lsN0 != null)
+            var array = N["lvs"].AsArray;
+            if (array != null)
             {
-                for (int i = 0; i < lsN0.Count; i++)
+                for (int i = 0; i < array.Count; i++)
                 {
                     // Null entries are skipped, so later items move down one index.
-                    if (lsN0[i] == null) continue;
-                    rData.lvs.Add(StorageBonusLevelData.Parse(lsN0[i]));
+                    if (array[i] == null) continue;
+                    rData.lvs.Add(StorageBonusLevelData.Parse(array[i]));
                 }
             }
         }
         if (N["bs"] != null)
         {
             rData._bs = new System.Collections.Generic.List<int>();
-            var lsN0 = N["bs"].AsArray;
-            if (lsN0 != null)
+            var array = N["bs"].AsArray;
+            if (array != null)
             {
-                for (int i = 0; i < lsN0.Count; i++)
+                for (int i = 0; i < array.Count; i++)
                 {
-                    if (lsN0[i] == null) continue;
-                    rData.bs.Add(lsN0[i].AsInt);
+                    if (array[i] == null) continue;
+                    rData.bs.Add(array[i].AsInt);
                 }
             }
         }

@@ -409,44 +409,44 @@ public class StorageDailyStore : StorageItem
         {
             mStorageDailyStore._dp = new List<int>();
             // AsArray gives null when the value is not an array. The list then stays empty.
-            JSONArray N2 = N["dp"].AsArray;
-            if (N2 != null)
+            JSONArray array = N["dp"].AsArray;
+            if (array != null)
             {
-                for (int i = 0; i < N2.Count; i++)
+                for (int i = 0; i < array.Count; i++)
                 {
                     // Null entries are dropped, so [1, null, 4] loads as [1, 4] and later
                     // positions shift.
-                    if (N2[i] == null)
+                    if (array[i] == null)
                         continue;
-                    mStorageDailyStore.dp.Add(N2[i].AsInt);
+                    mStorageDailyStore.dp.Add(array[i].AsInt);
                 }
             }
         }
         if (N["cpBox"] != null)
         {
             mStorageDailyStore._cpBox = new List<int>();
-            JSONArray N2 = N["cpBox"].AsArray;
-            if (N2 != null)
+            JSONArray array = N["cpBox"].AsArray;
+            if (array != null)
             {
-                for (int i = 0; i < N2.Count; i++)
+                for (int i = 0; i < array.Count; i++)
                 {
-                    if (N2[i] == null)
+                    if (array[i] == null)
                         continue;
-                    mStorageDailyStore.cpBox.Add(N2[i].AsInt);
+                    mStorageDailyStore.cpBox.Add(array[i].AsInt);
                 }
             }
         }
         if (N["dpBox"] != null)
         {
             mStorageDailyStore._dpBox = new List<int>();
-            JSONArray N2 = N["dpBox"].AsArray;
-            if (N2 != null)
+            JSONArray array = N["dpBox"].AsArray;
+            if (array != null)
             {
-                for (int i = 0; i < N2.Count; i++)
+                for (int i = 0; i < array.Count; i++)
                 {
-                    if (N2[i] == null)
+                    if (array[i] == null)
                         continue;
-                    mStorageDailyStore.dpBox.Add(N2[i].AsInt);
+                    mStorageDailyStore.dpBox.Add(array[i].AsInt);
                 }
             }
         }

@@ -281,14 +281,14 @@ public class StorageDelivery : StorageItem
         if (N["items"] != null)
         {
             mStorageDelivery._items = new List<StorageDeliveryItem>();
-            JSONArray N2 = N["items"].AsArray;
-            if (N2 != null)
+            JSONArray array = N["items"].AsArray;
+            if (array != null)
             {
-                for (int i = 0; i < N2.Count; i++)
+                for (int i = 0; i < array.Count; i++)
                 {
-                    if (N2[i] == null)
+                    if (array[i] == null)
                         continue;
-                    mStorageDelivery.items.Add(StorageDeliveryItem.Parse(N2[i]));
+                    mStorageDelivery.items.Add(StorageDeliveryItem.Parse(array[i]));
                 }
             }
         }

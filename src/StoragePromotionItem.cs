@@ -153,23 +153,23 @@ public class StoragePromotionItem : StorageItem
 		}
 		if (this.nFlag.isDirty)
 		{
-			string text = string.Format("{0}.{1}", key, "n");
-			N[text] = this.n;
+			string fieldKey = string.Format("{0}.{1}", key, "n");
+			N[fieldKey] = this.n;
 		}
 		if (this.iFlag.isDirty)
 		{
-			string text2 = string.Format("{0}.{1}", key, "i");
-			N[text2] = this.i;
+			string fieldKey = string.Format("{0}.{1}", key, "i");
+			N[fieldKey] = this.i;
 		}
 		if (this.tFlag.isDirty)
 		{
-			string text3 = string.Format("{0}.{1}", key, "t");
-			N[text3] = this.t;
+			string fieldKey = string.Format("{0}.{1}", key, "t");
+			N[fieldKey] = this.t;
 		}
 		if (this.cFlag.isDirty)
 		{
-			string text4 = string.Format("{0}.{1}", key, "c");
-			N[text4] = this.c;
+			string fieldKey = string.Format("{0}.{1}", key, "c");
+			N[fieldKey] = this.c;
 		}
 	}
 

@@ -104,13 +104,13 @@ public class StorageProps : StorageItem
 		}
 		if (this.iFlag.isDirty)
 		{
-			string text = string.Format("{0}.{1}", key, "i");
-			N[text] = this.i;
+			string fieldKey = string.Format("{0}.{1}", key, "i");
+			N[fieldKey] = this.i;
 		}
 		if (this.nFlag.isDirty)
 		{
-			string text2 = string.Format("{0}.{1}", key, "n");
-			N[text2] = this.n;
+			string fieldKey = string.Format("{0}.{1}", key, "n");
+			N[fieldKey] = this.n;
 		}
 	}
 

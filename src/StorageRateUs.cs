@@ -105,13 +105,13 @@ public class StorageRateUs : StorageItem
 		}
 		if (this.likedFlag.isDirty)
 		{
-			string text = string.Format("{0}.{1}", key, "liked");
-			N[text] = this.liked;
+			string fieldKey = string.Format("{0}.{1}", key, "liked");
+			N[fieldKey] = this.liked;
 		}
 		if (this.ratedVersionFlag.isDirty)
 		{
-			string text2 = string.Format("{0}.{1}", key, "ratedVersion");
-			N[text2] = this.ratedVersion;
+			string fieldKey = string.Format("{0}.{1}", key, "ratedVersion");
+			N[fieldKey] = this.ratedVersion;
 		}
 	}
 

@@ -141,29 +141,29 @@ public class StorageReferral : StorageItem
 		}
 		if (this.sCodeFlag.isDirty)
 		{
-			string text = string.Format("{0}.{1}", key, "sCode");
-			N[text] = this.sCode;
+			string fieldKey = string.Format("{0}.{1}", key, "sCode");
+			N[fieldKey] = this.sCode;
 		}
 		if (this.stageIdsFlag.isDirty)
 		{
 			// A dirty list is rewritten whole under "key.stageIds", never element by element.
 			// Index -1 appends in SimpleJSON.
-			string text2 = string.Format("{0}.{1}", key, "stageIds");
-			N[text2] = new JSONArray();
+			string fieldKey = string.Format("{0}.{1}", key, "stageIds");
+			N[fieldKey] = new JSONArray();
 			for (int i = 0; i < this.stageIds.Count; i++)
 			{
-				N[text2][-1] = this.stageIds[i];
+				N[fieldKey][-1] = this.stageIds[i];
 			}
 		}
 		if (this.oCodeFlag.isDirty)
 		{
-			string text3 = string.Format("{0}.{1}", key, "oCode");
-			N[text3] = this.oCode;
+			string fieldKey = string.Format("{0}.{1}", key, "oCode");
+			N[fieldKey] = this.oCode;
 		}
 		if (this.sendStatusFlag.isDirty)
 		{
-			string text4 = string.Format("{0}.{1}", key, "sendStatus");
-			N[text4] = this.sendStatus;
+			string fieldKey = string.Format("{0}.{1}", key, "sendStatus");
+			N[fieldKey] = this.sendStatus;
 		}
 	}
 

@@ -128,18 +128,18 @@ public class StorageSocial : StorageItem
 		}
 		if (this.fcountFlag.isDirty)
 		{
-			string text = string.Format("{0}.{1}", key, "fcount");
-			N[text] = this.fcount;
+			string fieldKey = string.Format("{0}.{1}", key, "fcount");
+			N[fieldKey] = this.fcount;
 		}
 		if (this.sentEnergyTimeFlag.isDirty)
 		{
-			string text2 = string.Format("{0}.{1}", key, "sentEnergyTime");
-			N[text2] = this.sentEnergyTime;
+			string fieldKey = string.Format("{0}.{1}", key, "sentEnergyTime");
+			N[fieldKey] = this.sentEnergyTime;
 		}
 		if (this.askEnergyTimeFlag.isDirty)
 		{
-			string text3 = string.Format("{0}.{1}", key, "askEnergyTime");
-			N[text3] = this.askEnergyTime;
+			string fieldKey = string.Format("{0}.{1}", key, "askEnergyTime");
+			N[fieldKey] = this.askEnergyTime;
 		}
 	}
 

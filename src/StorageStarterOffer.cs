@@ -103,13 +103,13 @@ public class StorageStarterOffer : StorageItem
 		}
 		if (this.dtFlag.isDirty)
 		{
-			string text = string.Format("{0}.{1}", key, "dt");
-			N[text] = this.dt;
+			string fieldKey = string.Format("{0}.{1}", key, "dt");
+			N[fieldKey] = this.dt;
 		}
 		if (this.buyFlag.isDirty)
 		{
-			string text2 = string.Format("{0}.{1}", key, "buy");
-			N[text2] = this.buy;
+			string fieldKey = string.Format("{0}.{1}", key, "buy");
+			N[fieldKey] = this.buy;
 		}
 	}
 

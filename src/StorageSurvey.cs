@@ -83,8 +83,8 @@ public class StorageSurvey : StorageItem
 		}
 		if (this.finishIdFlag.isDirty)
 		{
-			string text = string.Format("{0}.{1}", key, "finishId");
-			N[text] = this.finishId;
+			string fieldKey = string.Format("{0}.{1}", key, "finishId");
+			N[fieldKey] = this.finishId;
 		}
 	}
 
