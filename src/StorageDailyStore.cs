@@ -310,7 +310,7 @@ public class StorageDailyStore : StorageItem
             N[keyNext] = new JSONArray();
             for (int i = 0; i < dp.Count; i++)
             {
-                N[keyNext][-1] = (dp[i]);
+                N[keyNext][-1] = dp[i];
             }
         }
         if (cpBoxFlag.isDirty)
@@ -319,7 +319,7 @@ public class StorageDailyStore : StorageItem
             N[keyNext] = new JSONArray();
             for (int i = 0; i < cpBox.Count; i++)
             {
-                N[keyNext][-1] = (cpBox[i]);
+                N[keyNext][-1] = cpBox[i];
             }
         }
         if (dpBoxFlag.isDirty)
@@ -328,7 +328,7 @@ public class StorageDailyStore : StorageItem
             N[keyNext] = new JSONArray();
             for (int i = 0; i < dpBox.Count; i++)
             {
-                N[keyNext][-1] = (dpBox[i]);
+                N[keyNext][-1] = dpBox[i];
             }
         }
         if (dpOffFlag.isDirty)
@@ -387,23 +387,23 @@ public class StorageDailyStore : StorageItem
         StorageDailyStore mStorageDailyStore = new StorageDailyStore();
         if (N["dt"] != null)
         {
-            mStorageDailyStore._dt = (N["dt"].AsInt);
+            mStorageDailyStore._dt = N["dt"].AsInt;
         }
         if (N["f"] != null)
         {
-            mStorageDailyStore._f = (N["f"].AsInt);
+            mStorageDailyStore._f = N["f"].AsInt;
         }
         if (N["fd"] != null)
         {
-            mStorageDailyStore._fd = (N["fd"].AsInt);
+            mStorageDailyStore._fd = N["fd"].AsInt;
         }
         if (N["c"] != null)
         {
-            mStorageDailyStore._c = (N["c"].AsInt);
+            mStorageDailyStore._c = N["c"].AsInt;
         }
         if (N["cp"] != null)
         {
-            mStorageDailyStore._cp = (N["cp"].AsInt);
+            mStorageDailyStore._cp = N["cp"].AsInt;
         }
         if (N["dp"] != null)
         {
@@ -452,7 +452,7 @@ public class StorageDailyStore : StorageItem
         }
         if (N["dpOff"] != null)
         {
-            mStorageDailyStore._dpOff = (N["dpOff"].AsInt);
+            mStorageDailyStore._dpOff = N["dpOff"].AsInt;
         }
         return mStorageDailyStore;
     }

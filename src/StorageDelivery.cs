@@ -268,15 +268,15 @@ public class StorageDelivery : StorageItem
         StorageDelivery mStorageDelivery = new StorageDelivery();
         if (N["ct"] != null)
         {
-            mStorageDelivery._ct = (N["ct"].AsLong);
+            mStorageDelivery._ct = N["ct"].AsLong;
         }
         if (N["currItemIdx"] != null)
         {
-            mStorageDelivery._currItemIdx = (N["currItemIdx"].AsInt);
+            mStorageDelivery._currItemIdx = N["currItemIdx"].AsInt;
         }
         if (N["currGT"] != null)
         {
-            mStorageDelivery._currGT = (N["currGT"].AsLong);
+            mStorageDelivery._currGT = N["currGT"].AsLong;
         }
         if (N["items"] != null)
         {
@@ -294,7 +294,7 @@ public class StorageDelivery : StorageItem
         }
         if (N["rf"] != null)
         {
-            mStorageDelivery._rf = (N["rf"].AsInt);
+            mStorageDelivery._rf = N["rf"].AsInt;
         }
         return mStorageDelivery;
     }

@@ -381,43 +381,43 @@ public class StorageDeliveryItem : StorageItem
         StorageDeliveryItem mStorageDeliveryItem = new StorageDeliveryItem();
         if (N["soldFlag"] != null)
         {
-            mStorageDeliveryItem._soldFlag = (N["soldFlag"].AsInt);
+            mStorageDeliveryItem._soldFlag = N["soldFlag"].AsInt;
         }
         if (N["p0Id"] != null)
         {
-            mStorageDeliveryItem._p0Id = (N["p0Id"].AsInt);
+            mStorageDeliveryItem._p0Id = N["p0Id"].AsInt;
         }
         if (N["p0Num"] != null)
         {
-            mStorageDeliveryItem._p0Num = (N["p0Num"].AsInt);
+            mStorageDeliveryItem._p0Num = N["p0Num"].AsInt;
         }
         if (N["p0ShowIdx"] != null)
         {
-            mStorageDeliveryItem._p0ShowIdx = (N["p0ShowIdx"].AsInt);
+            mStorageDeliveryItem._p0ShowIdx = N["p0ShowIdx"].AsInt;
         }
         if (N["p1Id"] != null)
         {
-            mStorageDeliveryItem._p1Id = (N["p1Id"].AsInt);
+            mStorageDeliveryItem._p1Id = N["p1Id"].AsInt;
         }
         if (N["p1Num"] != null)
         {
-            mStorageDeliveryItem._p1Num = (N["p1Num"].AsInt);
+            mStorageDeliveryItem._p1Num = N["p1Num"].AsInt;
         }
         if (N["p1ShowIdx"] != null)
         {
-            mStorageDeliveryItem._p1ShowIdx = (N["p1ShowIdx"].AsInt);
+            mStorageDeliveryItem._p1ShowIdx = N["p1ShowIdx"].AsInt;
         }
         if (N["vCnt"] != null)
         {
-            mStorageDeliveryItem._vCnt = (N["vCnt"].AsInt);
+            mStorageDeliveryItem._vCnt = N["vCnt"].AsInt;
         }
         if (N["waitHour"] != null)
         {
-            mStorageDeliveryItem._waitHour = (N["waitHour"].AsFloat);
+            mStorageDeliveryItem._waitHour = N["waitHour"].AsFloat;
         }
         if (N["selectedIdx"] != null)
         {
-            mStorageDeliveryItem._selectedIdx = (N["selectedIdx"].AsInt);
+            mStorageDeliveryItem._selectedIdx = N["selectedIdx"].AsInt;
         }
         return mStorageDeliveryItem;
     }

@@ -92,7 +92,7 @@ public class StoragePromotionItem : StorageItem
 		{
 			// The record is dirty if its own flag or any field flag is set. The setter touches
 			// only the record flag, so assigning false leaves field changes pending.
-			return this.flag.isDirty || (this.nFlag.isDirty || (this.iFlag.isDirty || (this.tFlag.isDirty || this.cFlag.isDirty)));
+			return this.flag.isDirty || this.nFlag.isDirty || this.iFlag.isDirty || this.tFlag.isDirty || this.cFlag.isDirty;
 		}
 		set
 		{
@@ -104,7 +104,7 @@ public class StoragePromotionItem : StorageItem
 	{
 		get
 		{
-			return this.flag.isAutoDirty || (this.nFlag.isAutoDirty || (this.iFlag.isAutoDirty || (this.tFlag.isAutoDirty || this.cFlag.isAutoDirty)));
+			return this.flag.isAutoDirty || this.nFlag.isAutoDirty || this.iFlag.isAutoDirty || this.tFlag.isAutoDirty || this.cFlag.isAutoDirty;
 		}
 		set
 		{

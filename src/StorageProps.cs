@@ -54,7 +54,7 @@ public class StorageProps : StorageItem
 	{
 		get
 		{
-			return this.flag.isDirty || (this.iFlag.isDirty || this.nFlag.isDirty);
+			return this.flag.isDirty || this.iFlag.isDirty || this.nFlag.isDirty;
 		}
 		set
 		{
@@ -66,7 +66,7 @@ public class StorageProps : StorageItem
 	{
 		get
 		{
-			return this.flag.isAutoDirty || (this.iFlag.isAutoDirty || this.nFlag.isAutoDirty);
+			return this.flag.isAutoDirty || this.iFlag.isAutoDirty || this.nFlag.isAutoDirty;
 		}
 		set
 		{

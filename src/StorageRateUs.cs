@@ -55,7 +55,7 @@ public class StorageRateUs : StorageItem
 	{
 		get
 		{
-			return this.flag.isDirty || (this.likedFlag.isDirty || this.ratedVersionFlag.isDirty);
+			return this.flag.isDirty || this.likedFlag.isDirty || this.ratedVersionFlag.isDirty;
 		}
 		set
 		{
@@ -67,7 +67,7 @@ public class StorageRateUs : StorageItem
 	{
 		get
 		{
-			return this.flag.isAutoDirty || (this.likedFlag.isAutoDirty || this.ratedVersionFlag.isAutoDirty);
+			return this.flag.isAutoDirty || this.likedFlag.isAutoDirty || this.ratedVersionFlag.isAutoDirty;
 		}
 		set
 		{

@@ -89,7 +89,7 @@ public class StorageReferral : StorageItem
 	{
 		get
 		{
-			return this.flag.isDirty || (this.sCodeFlag.isDirty || (this.stageIdsFlag.isDirty || (this.oCodeFlag.isDirty || this.sendStatusFlag.isDirty)));
+			return this.flag.isDirty || this.sCodeFlag.isDirty || this.stageIdsFlag.isDirty || this.oCodeFlag.isDirty || this.sendStatusFlag.isDirty;
 		}
 		set
 		{
@@ -101,7 +101,7 @@ public class StorageReferral : StorageItem
 	{
 		get
 		{
-			return this.flag.isAutoDirty || (this.sCodeFlag.isAutoDirty || (this.stageIdsFlag.isAutoDirty || (this.oCodeFlag.isAutoDirty || this.sendStatusFlag.isAutoDirty)));
+			return this.flag.isAutoDirty || this.sCodeFlag.isAutoDirty || this.stageIdsFlag.isAutoDirty || this.oCodeFlag.isAutoDirty || this.sendStatusFlag.isAutoDirty;
 		}
 		set
 		{

@@ -75,7 +75,7 @@ public class StorageSocial : StorageItem
 		{
 			// Any one field flag keeps the record dirty. Setting IsDirty to false clears only the
 			// record flag.
-			return this.flag.isDirty || (this.fcountFlag.isDirty || (this.sentEnergyTimeFlag.isDirty || this.askEnergyTimeFlag.isDirty));
+			return this.flag.isDirty || this.fcountFlag.isDirty || this.sentEnergyTimeFlag.isDirty || this.askEnergyTimeFlag.isDirty;
 		}
 		set
 		{
@@ -87,7 +87,7 @@ public class StorageSocial : StorageItem
 	{
 		get
 		{
-			return this.flag.isAutoDirty || (this.fcountFlag.isAutoDirty || (this.sentEnergyTimeFlag.isAutoDirty || this.askEnergyTimeFlag.isAutoDirty));
+			return this.flag.isAutoDirty || this.fcountFlag.isAutoDirty || this.sentEnergyTimeFlag.isAutoDirty || this.askEnergyTimeFlag.isAutoDirty;
 		}
 		set
 		{

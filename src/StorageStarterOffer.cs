@@ -53,7 +53,7 @@ public class StorageStarterOffer : StorageItem
 	{
 		get
 		{
-			return this.flag.isDirty || (this.dtFlag.isDirty || this.buyFlag.isDirty);
+			return this.flag.isDirty || this.dtFlag.isDirty || this.buyFlag.isDirty;
 		}
 		set
 		{
@@ -65,7 +65,7 @@ public class StorageStarterOffer : StorageItem
 	{
 		get
 		{
-			return this.flag.isAutoDirty || (this.dtFlag.isAutoDirty || this.buyFlag.isAutoDirty);
+			return this.flag.isAutoDirty || this.dtFlag.isAutoDirty || this.buyFlag.isAutoDirty;
 		}
 		set
 		{
