@@ -1,7 +1,6 @@
 using SimpleJSON;
 using System.Collections.Generic;
 
-#region master class part
 /// <summary>
 /// Persisted daily-task state. Each setter marks its field flag and the item, but only while both
 /// the instance and the global switch are on. Editing a list in place (Add, Remove, index set)
@@ -754,5 +753,3 @@ public class StorageVipCustomer : StorageItem
 		return _S;
 	}
 }
-
-#endregion
