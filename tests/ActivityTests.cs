@@ -73,7 +73,7 @@ namespace Game.Tests
       UnityEngine.Object.FindObjectOfType<UIShowBoxRewards>().Close();
     }
 
-    // ---------------------------------------------------------------- jobs
+    // ---------------------------------------------------------------- what each activity does
 
     [Fact]
     public void BonusLevel_DrawsStagesCostsBoxesCountdownsAndPlay()
@@ -99,7 +99,7 @@ namespace Game.Tests
       Assert.DoesNotContain(1, maps);
       Assert.Equal(3, maps.Distinct().Count());
 
-      Assert.InRange(act.GetEndCountdown(), 72 * 3600 - 1, 72 * 3600);
+      Assert.InRange(act.GetEndCountdown(), 72 * TimeUtil.SECOND_PER_HOUR - 1, 72 * TimeUtil.SECOND_PER_HOUR);
       Assert.Equal(TimeUtil.GetRemainSecondsOfDay(Now), act.GetRefreshCountdown());
       Assert.Equal(50, act.GetCost());
       act.RefreshByDiamond();
@@ -142,10 +142,10 @@ namespace Game.Tests
       Assert.Equal("2", w.m_StarText.text);
       Assert.Null(Singleton<BackgroundDataManager>.Instance.PreLevelResult);
       World.Run(1);
-      AssertCountdown(72 * 3600, w.m_TimeText.text);
+      AssertCountdown(72 * TimeUtil.SECOND_PER_HOUR, w.m_TimeText.text);
       Later(60);
       World.Run(1);
-      AssertCountdown(72 * 3600 - 60, w.m_TimeText.text);
+      AssertCountdown(72 * TimeUtil.SECOND_PER_HOUR - 60, w.m_TimeText.text);
       Assert.False(w.m_PlayButton.interactable);
 
       World.Run(50);
@@ -218,8 +218,8 @@ namespace Game.Tests
       var act = Act<ActivityChallenge>(EnumActivityType.Challenge);
       var icon = Assert.IsType<ActivityChallengeIcon>(act.Icon);
       World.Run(1);
-      AssertCountdown(86400 - 100, icon.TimeText.text);
-      Later(86400);
+      AssertCountdown(TimeUtil.SECOND_PER_DAY - 100, icon.TimeText.text);
+      Later(TimeUtil.SECOND_PER_DAY);
       World.Run(10);
       Assert.Equal("--m--s", icon.TimeText.text);
 
@@ -290,13 +290,13 @@ namespace Game.Tests
     public void BonusLevel_BadArgsNeverDraw_ExpiredRunNoLongerBlocks_CostClamped()
     {
       World.Fresh();
-      var row = TableManager.GetActivityList().Find(a => a.type == 1);
+      var row = TableManager.GetActivityList().Find(a => a.type == (int)EnumActivityType.BonusLevel);
       S.mapProxy.lastLv = AllLevels - 1;
       Assert.False(new ActivityBonusLevel(row).IsOpen()); // one regular level still to pass
       S.mapProxy.lastLv = AllLevels;
       foreach (string args in new[] { "", "{not json" })
       {
-        var bad = new ActivityBonusLevel(new TableActivity() { type = 1, args = args });
+        var bad = new ActivityBonusLevel(new TableActivity() { type = (int)EnumActivityType.BonusLevel, args = args });
         bad.Init();
         Assert.Empty(Run.lvs);
       }
@@ -307,7 +307,7 @@ namespace Game.Tests
       int first = Run.s;
       act.TryRefreshActivity();
       Assert.Equal(first, Run.s);
-      Later(72 * 3600);
+      Later(72 * TimeUtil.SECOND_PER_HOUR);
       Assert.False(act.IsAlreadyOpen());
       Assert.True(act.IsAllBonusClaimed());
       act.TryRefreshActivity();
@@ -361,7 +361,7 @@ namespace Game.Tests
       World.Fresh();
       int h = Hour();
       var v = Singleton<Globals>.Instance.V;
-      var act = new ActivityDailyEnergy(EnumActivityType.Energy, new TableActivity() { type = 2 });
+      var act = new ActivityDailyEnergy(EnumActivityType.Energy, new TableActivity() { type = (int)EnumActivityType.Energy });
       v.dailyEnergy = $"{h}-{h + 1}:5,0-{h}:7:30,{h + 1}-{h + 2}:9:10";
       act.LoadLocalConfig();
       Assert.Null(act.GetCfg(1));
@@ -391,9 +391,9 @@ namespace Game.Tests
       Assert.Null(act.GetRedPointData());
       Assert.False(act.CanAutoPop(0));
 
-      Later(-86400);
+      Later(-TimeUtil.SECOND_PER_DAY);
       Assert.All(new[] { 1, 2, 3 }, i => Assert.Equal(DailyEnergyState.Claimed, act.GetState(i)));
-      Later(2 * 86400);
+      Later(2 * TimeUtil.SECOND_PER_DAY);
       Assert.Equal(DailyEnergyState.FreeClaim, act.GetState(1));
       Assert.Empty(S.activity.energy.index);
     }

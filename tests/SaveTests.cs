@@ -40,7 +40,7 @@ namespace Game.Tests
       return port.ToString();
     }
 
-    // ---- job 1: save and load the whole game
+    // ---- save and load the whole game
     [Fact]
     public void WholeSave_ParsesBackEveryValue()
     {
@@ -102,7 +102,7 @@ namespace Game.Tests
       Assert.False(back.IsDirty());
     }
 
-    // ---- job 2: incremental save
+    // ---- incremental save
     [Fact]
     public void LiteSave_HoldsOnlyChanges_FirstCreateOnce_MergeAfterFailure()
     {
@@ -145,13 +145,12 @@ namespace Game.Tests
       Assert.Equal("{\"a\":{\"steps\":[{\"id\":0,\"step\":0,\"v\":2}]}}", lite.ToString());
     }
 
-    // ---- job 3: local save and upload
+    // ---- local save and upload
     [Fact]
     public void StorageManager_SavesFile_UploadsAtOnceOrByInterval_KeepsChangesWhileServerDown()
     {
       World.Fresh();
-      PointServerAtFreePort();
-      string port = new Uri(Singleton<Globals>.Instance.V.serverUrls[(int)ServerURLType.LOGIN_SERVER_URL]).Port.ToString();
+      string port = PointServerAtFreePort();
       Storage s = Game();
 
       s.mapProxy.GetStorageMap(3); // a new map is uploaded at once; no server yet
@@ -189,7 +188,7 @@ namespace Game.Tests
       Assert.Equal(9, Game().currency.pd);
     }
 
-    // ---- job 4: map progress
+    // ---- map progress
     [Fact]
     public void MapProgress_LevelsFoodsContentsTasks_NewMapsAndClearsUploadAtOnce()
     {
@@ -238,14 +237,14 @@ namespace Game.Tests
       Assert.Empty(proxy.maps);
     }
 
-    // ---- job 5: wardrobe
+    // ---- wardrobe
     [Fact]
     public void Wardrobe_OwnWearExpireAndLike()
     {
       World.Fresh();
       const int DAY = TimeUtil.SECOND_PER_DAY;
       var a = new StorageAvatar();
-      Func<int, TableAvatar> T = TableManager.GetAvatarByID;
+      Func<int, TableAvatar> avatar = TableManager.GetAvatarByID;
 
       a.SetOwned(1002, 3);
       a.SetOwned(1002, 7);
@@ -258,17 +257,17 @@ namespace Game.Tests
       Assert.False(a.IsOwned(1003));
       Assert.Equal(0, a.GetValidityDays(1003));
 
-      Assert.True(a.IsWearing(T(1001), false)); // nothing chosen: the default
-      a.SetWearing(T(1002), true);
-      Assert.True(a.IsWearing(T(1002), true));
-      Assert.False(a.IsWearing(T(1001), false));
-      Assert.False(a.IsWearing(T(1003), false));
+      Assert.True(a.IsWearing(avatar(1001), false)); // nothing chosen: the default
+      a.SetWearing(avatar(1002), true);
+      Assert.True(a.IsWearing(avatar(1002), true));
+      Assert.False(a.IsWearing(avatar(1001), false));
+      Assert.False(a.IsWearing(avatar(1003), false));
 
-      a.SetWearing(T(3001), true);
-      a.SetWearing(T(3003), true);
-      a.SetWearing(T(3002), true); // same slot as 3001: replaces it
+      a.SetWearing(avatar(3001), true);
+      a.SetWearing(avatar(3003), true);
+      a.SetWearing(avatar(3002), true); // same slot as 3001: replaces it
       Assert.Equal(new List<int> { 3003, 3002 }, a.adorns);
-      a.SetWearing(T(3003), false);
+      a.SetWearing(avatar(3003), false);
       Assert.Equal(new List<int> { 3002 }, a.adorns);
 
       a.CalculateLike(); // first call only stamps the time
@@ -292,7 +291,7 @@ namespace Game.Tests
       Assert.Equal(Singleton<Globals>.Instance.V.avatarLikeLimit, a.like);
     }
 
-    // ---- rules the jobs rest on
+    // ---- the rules underneath
     [Fact]
     public void DirtyFlags_NotMarkedWithEitherSwitchOff_AutoDirtyClearedApart()
     {
@@ -363,7 +362,7 @@ namespace Game.Tests
     }
 
     [Fact]
-    public void LiteKeys_AddressListItemsByIndexAndLevelsByKey()
+    public void LiteKeys_AddressListItemsByIndex()
     {
       var s = new Storage();
       s.mapProxy.maps.Add(new StorageMap { mapId = 1 });

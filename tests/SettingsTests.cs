@@ -71,7 +71,7 @@ namespace Game.Tests
       // and gives the reward packs of its boxes.
       var acts = TableManager.GetActivityList();
       Assert.Equal(new[] { 1, 2, 3 }, acts.Select(a => a.type).OrderBy(t => t));
-      var args = JsonUtility.FromJson<BonusArgs>(acts.Find(a => a.type == 1).args);
+      var args = JsonUtility.FromJson<BonusArgs>(acts.Find(a => a.type == (int)EnumActivityType.BonusLevel).args);
       Assert.All(args.rewards, id => Assert.NotEmpty(TableManager.GetRewardPack(id)));
       var maps = TableManager.GetMapList().Where(m => m.id != 1).ToList();
       Assert.True(maps.Count >= args.levelRule.Count);

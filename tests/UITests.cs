@@ -12,7 +12,7 @@ namespace Game.Tests
 {
   public class UITests
   {
-    const string A = "store/Prefabs/store", B = "challenge/Prefabs/cooking_challenge", Help = "Common/Prefabs/common_help";
+    const string Store = "store/Prefabs/store", Challenge = "challenge/Prefabs/cooking_challenge", Help = "Common/Prefabs/common_help";
 
     static UIManager UI { get { return Singleton<UIManager>.Instance; } }
     static UIRoot Root { get { return UIRoot.Instance; } }
@@ -48,13 +48,13 @@ namespace Game.Tests
       UI.OpenPopWindow("Level/Prefabs/start_bonus_level", w => a = w, data);
       Assert.Contains("m_Map \"Map 2\"", Engine.ScreenDump());
       Assert.Contains("m_Stage \"Stage 31\"", Engine.ScreenDump());
-      UI.OpenPopWindow(B, w => b = w, null, () => closedB = true);
+      UI.OpenPopWindow(Challenge, w => b = w, null, () => closedB = true);
       Assert.Same(b, UI.GetTopPopWindow());
       Assert.Same(Root.m_PopNode, b.transform.parent);
       Assert.True(b.gameObject.activeSelf);
       Assert.False(a.gameObject.activeSelf);
 
-      Assert.Contains("is opened", Logged(() => UI.OpenPopWindow(B)));
+      Assert.Contains("is opened", Logged(() => UI.OpenPopWindow(Challenge)));
       Assert.Equal(3, Root.m_PopNode.childCount); // the mask, a and b
 
       Click(b.BtnClose);
@@ -64,17 +64,17 @@ namespace Game.Tests
       Assert.Same(a, UI.GetTopPopWindow());
       Assert.True(a.gameObject.activeSelf);
 
-      UI.OpenPopWindow(B);
-      Assert.Equal(B, UI.GetTopPopWindow().name);
+      UI.OpenPopWindow(Challenge);
+      Assert.Equal(Challenge, UI.GetTopPopWindow().name);
       UI.CloseTopWindow();
       Assert.Same(a, UI.GetTopPopWindow());
       Assert.True(a.gameObject.activeSelf);
-      UI.OpenPopWindow(B); // CloseTopWindow let the name go
-      Assert.Equal(B, UI.GetTopPopWindow().name);
+      UI.OpenPopWindow(Challenge); // CloseTopWindow let the name go
+      Assert.Equal(Challenge, UI.GetTopPopWindow().name);
 
       UI.GetTopPopWindow().gameObject.SetActive(false);
-      UI.OpenPopWindow(A); // an inactive top window has no hide to wait for
-      Assert.Equal(A, UI.GetTopPopWindow().name);
+      UI.OpenPopWindow(Store); // an inactive top window has no hide to wait for
+      Assert.Equal(Store, UI.GetTopPopWindow().name);
     }
 
     [Fact]
@@ -82,8 +82,8 @@ namespace Game.Tests
     {
       Boot();
       GameManager.Instance.TryToQuit = true;
-      UI.OpenPopWindow(A);
-      UI.OpenPopWindow(B);
+      UI.OpenPopWindow(Store);
+      UI.OpenPopWindow(Challenge);
       UI.OpenLevelWindow("Island/Prefabs/island_scene");
       UI.OpenTopWindow("Island/top_ui/Prefabs/top_ui");
       UI.OpenGuideWindow("Story/Prefabs/UIGuider");
@@ -106,8 +106,8 @@ namespace Game.Tests
       Assert.Equal(1, Root.m_MsgBox.childCount);
       Assert.Equal("kept", Msg<UIMsgBox>().m_Content.text);
 
-      UI.OpenPopWindow(A); // the open names were dropped
-      Assert.Equal(A, UI.GetTopPopWindow().name);
+      UI.OpenPopWindow(Store); // the open names were dropped
+      Assert.Equal(Store, UI.GetTopPopWindow().name);
     }
 
     [Fact]
@@ -184,7 +184,7 @@ namespace Game.Tests
       UIPopWindow a = null;
       var subs = new List<UISubPopWindow>();
       int subsClosed = 0;
-      UI.OpenPopWindow(A, w => a = w);
+      UI.OpenPopWindow(Store, w => a = w);
       for (int i = 0; i < 3; i++) UI.ShowSubPopWindow(Help, subs.Add, "help_activity", () => subsClosed++);
       Assert.All(subs, s => Assert.Same(a.transform, s.transform.parent));
       Click(subs[0].BtnClose); // leaves a alone
@@ -192,7 +192,7 @@ namespace Game.Tests
       Assert.Equal(1, subsClosed);
       Assert.Equal(2, a.SubWindowCount());
 
-      UI.OpenPopWindow(B); // hides a with its sub windows
+      UI.OpenPopWindow(Challenge); // hides a with its sub windows
       Assert.False(subs[1].gameObject.activeSelf);
       UI.CloseTopWindow(); // shows them again, the mask just behind a
       Assert.True(subs[1].gameObject.activeSelf && subs[2].gameObject.activeSelf);
@@ -272,10 +272,10 @@ namespace Game.Tests
       Boot();
       UIPopWindow a = null, b = null;
       UISubPopWindow sub = null;
-      UI.OpenPopWindow(A, w => a = w);
+      UI.OpenPopWindow(Store, w => a = w);
       typeof(UIBase).GetField("m_Animator", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(a, a.gameObject.AddComponent<Animator>());
       UI.ShowSubPopWindow(Help, s => sub = s);
-      UI.OpenPopWindow(B, w => b = w);
+      UI.OpenPopWindow(Challenge, w => b = w);
       Assert.Same(a, UI.GetTopPopWindow());
       Assert.False(b.gameObject.activeSelf);
 
@@ -299,10 +299,10 @@ namespace Game.Tests
     {
       Boot();
       UIPopWindow a = null;
-      UI.OpenPopWindow(A, w => a = w);
-      UI.OpenPopWindow(A, null, null, null, true);
+      UI.OpenPopWindow(Store, w => a = w);
+      UI.OpenPopWindow(Store, null, null, null, true);
       Assert.NotSame(a, UI.GetTopPopWindow());
-      Assert.Equal(A, UI.GetTopPopWindow().name);
+      Assert.Equal(Store, UI.GetTopPopWindow().name);
       Assert.False(a.gameObject.activeSelf);
     }
   }
