@@ -47,7 +47,7 @@ namespace SimpleJSON
     public static implicit operator JSONNode(int n) { return new JSONData(n.ToString(CI), false); }
     public static implicit operator JSONNode(long n) { return new JSONData(n.ToString(CI), false); }
     public static implicit operator JSONNode(float n) { return new JSONData(n.ToString("R", CI), false); }
-    public static implicit operator JSONNode(string s) { return s == null ? (JSONNode)JSONNull.Instance : new JSONData(s, true); }
+    public static implicit operator JSONNode(string s) { return s == null ? JSONNull.Instance : new JSONData(s, true); }
 
     static bool IsNull(object o) { return o is null || o is JSONNull; }
     public static bool operator ==(JSONNode a, object b) { return ReferenceEquals(a, b) || (IsNull(a) && IsNull(b)); }
