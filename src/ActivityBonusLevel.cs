@@ -333,9 +333,9 @@ public class ActivityBonusLevel : IconActivity
         for (int i = 0; i < extraInfo.levelRule.Count; ++i)
         {
             // 随机地图
-            int idx1 = UnityEngine.Random.Range(0, maps.Count);
-            int mapId = maps[idx1];
-            maps.RemoveAt(idx1);
+            int mapIndex = UnityEngine.Random.Range(0, maps.Count);
+            int mapId = maps[mapIndex];
+            maps.RemoveAt(mapIndex);
 
             // 随机关卡
             List<int> stagePool = new List<int>();
@@ -358,9 +358,9 @@ public class ActivityBonusLevel : IconActivity
             {
                 // Drawing without replacement keeps stages within one map distinct; the pool must
                 // hold at least levelRule[i] stages.
-                int idx2 = UnityEngine.Random.Range(0, stagePool.Count);
-                stageList.Add(stagePool[idx2]);
-                stagePool.RemoveAt(idx2);
+                int stageIndex = UnityEngine.Random.Range(0, stagePool.Count);
+                stageList.Add(stagePool[stageIndex]);
+                stagePool.RemoveAt(stageIndex);
             }
 
             // Sorted per map only: stages of one map play in id order, while the maps keep their
